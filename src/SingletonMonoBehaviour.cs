@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// シングルトン：Instanceはシーンにある唯一のTを返す
+/// </summary>
+public class SingletonMonoBehaviour<T> : MonoBehaviour where T : MonoBehaviour {
+
+	private static T instance;
+
+	public static T Instance {
+		get {
+			if (instance == null) {
+				instance = (T)FindObjectOfType(typeof(T));
+				if (instance == null) {
+					Debug.LogError(typeof(T) + " is nothing");
+				}
+			}
+			return instance;
+		}
+	}
+}
