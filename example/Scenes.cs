@@ -5,6 +5,10 @@ namespace Example {
 	public static class Scenes {
 		public static void Register () {
 			Engine.scenes[Host.FirstScene] = First;
+			Engine.scenes["02_title160401"] = TitleScene.Build;
+			Engine.scenes["puzzle_test_stageselect_151204"] = MapScene.Build;
+			Engine.scenes["puzzle_test01_16012101"] = PuzzleScene.Build;
+			Engine.scenes[BundleScene.Name] = BundleScene.Build;
 			Engine.Register("UnityAdsSettings", ScriptableObject.CreateInstance<UnityAdsSettings>());
 		}
 
