@@ -111,7 +111,7 @@ public class ClearButton : MonoBehaviour {
 				Advertisement.Show();
 				// 広告見たらハートプラス
 				int heartpoint = DataManager.GetInt("heartpoint");
-				DataManager.SetInt("heartpoint",heartpoint++);
+				DataManager.SetInt("heartpoint",++heartpoint);
 				heartpoint_reserve = heartpoint_reserve+1;
 				DataManager.SetInt("heartpoint_reserve",heartpoint_reserve);
 				var obj = GameObject.Find("TransactionManager");
