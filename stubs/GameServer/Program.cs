@@ -1,5 +1,6 @@
 // Stand-in for the game's server (which is not available here): runs GameServer until killed.
 using System;
+using System.Runtime.InteropServices;
 using System.Threading;
 
 public static class Program {
@@ -10,7 +11,7 @@ public static class Program {
 		Console.WriteLine ("game server on " + address);
 		ManualResetEvent done = new ManualResetEvent (false);
 		Console.CancelKeyPress += (sender, e) => { e.Cancel = true; done.Set (); };
-		AppDomain.CurrentDomain.ProcessExit += (sender, e) => done.Set ();
+		using PosixSignalRegistration term = PosixSignalRegistration.Create (PosixSignal.SIGTERM, context => { context.Cancel = true; done.Set (); });
 		done.WaitOne ();
 		server.Stop ();
 	}

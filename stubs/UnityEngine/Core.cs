@@ -397,7 +397,7 @@ namespace UnityEngine {
 
 		static MethodInfo Method (Type type, string name, int args) {
 			for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType) {
-				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 					if (m.Name == name && m.GetParameters().Length == args) return m;
 				}
 			}
@@ -411,7 +411,7 @@ namespace UnityEngine {
 			object[] args = null;
 			if (m.GetParameters().Length == 1) args = new object[] { Convert(value, m.GetParameters()[0].ParameterType) };
 			try {
-				return m.Invoke(target, args);
+				return m.Invoke(m.IsStatic ? null : target, args);
 			} catch (TargetInvocationException e) {
 				Debug.LogException(e.InnerException);
 			}
