@@ -18,11 +18,11 @@ public static class AssetBundleManager {
 		}
 		if (!bundles.ContainsKey(bundleName)) {
 			WWW www = WWW.LoadFromCacheOrDownload(baseURL + bundleName, 0);
-			if (www.error == null) {
-				bundles[bundleName] = www.assetBundle;
-			} else {
+			if (www.error != null) {
 				Debug.Log("bundle load failed:" + www.error);
+				return null;
 			}
+			bundles[bundleName] = www.assetBundle;
 		}
 		return new AssetBundleLoadBase(bundleName, assetName, type);
 	}

@@ -1,0 +1,48 @@
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+namespace Tests {
+	public class BundleTests {
+		[Fact]
+		public void BundledEnemyIsLoadedAndPlacedAndStageMoveOpensStageOne () {
+			using (var p = new Play().Start()) {
+				p.Do("load AssetBundleTest", "wait 2");
+				Assert.Equal("Enemy10_test", Play.Find("TestAssetBundleController").GetComponent<TestAssetBundleController>().enemy.name);
+				string shown = p.Do("click MakeObject", "wait 0.1", "show");
+				Assert.Contains("enemy (0.0, 0.0, 0.0): sprite enemy10_test", shown);
+				Assert.True(p.Logged(" +++++ enemy +++++ "));
+				Assert.False(p.Logged("coroutine Force Break"));
+				GameManager.stageNum = 5;
+				p.Do("click StageMove");
+				Assert.Equal("puzzle_test01_16012101", Engine.sceneName);
+				Assert.Equal(0, GameManager.stageNum);
+			}
+		}
+
+		[Fact]
+		public void ServerDownPlacesNothing () {
+			using (var p = new Play(serverUp: false).Start()) {
+				AssetBundleManager.manifest = null;
+				p.Do("load AssetBundleTest", "wait 2", "click MakeObject", "wait 0.1");
+				Assert.Null(Play.Find("TestAssetBundleController").GetComponent<TestAssetBundleController>().enemy);
+				Assert.True(p.Logged("AssetBundle load failed:") && p.Logged("manifest load failed:"));
+				Assert.Null(Play.Find("enemy"));
+			}
+		}
+
+		[Fact]
+		public void TimeLimitEndsALoadThatNeverFinishes () {
+			using (var p = new Play().Start()) {
+				p.Do("load AssetBundleTest", "wait 2");
+				var loader = Play.Find("SimpleCubeAssetLoader2").GetComponent<SimpleCubeAssetLoader2>();
+				loader.StartCoroutine(loader.CoroutineTimeOutCheck(new AssetBundleLoadBase("enemy10_test", "nothing", typeof(GameObject)), 0.5f));
+				p.Do("wait 0.1");
+				Assert.False(p.Logged("coroutine Force Break"));
+				Thread.Sleep(600);
+				p.Do("wait 0.1");
+				Assert.True(p.Logged("coroutine Force Break"));
+			}
+		}
+	}
+}
