@@ -55,7 +55,7 @@ public class StageManager : MonoBehaviour
     public void GetEventText()
     {
         Debug.Log("start getting event text");
-        StartCoroutine("GetEventFlg");
+        GameObject.Find("EventManager").GetComponent<EventManager>().GetEventText();
 
     }
 
