@@ -14,9 +14,10 @@ namespace Tests {
 				Assert.True(p.Logged(" +++++ enemy +++++ "));
 				Assert.False(p.Logged("coroutine Force Break"));
 				GameManager.stageNum = 5;
-				p.Do("click StageMove");
+				StageManager.stagelines = ((TextAsset)Resources.Load("stagedata")).text.Split('\n');
+				p.Do("click StageMove", "wait 0.1");
 				Assert.Equal("puzzle_test01_16012101", Engine.sceneName);
-				Assert.Equal(0, GameManager.stageNum);
+				Assert.Equal(1, GameManager.stageNum);
 			}
 		}
 

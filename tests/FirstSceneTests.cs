@@ -14,7 +14,7 @@ namespace Tests {
 				Assert.Null(Play.Find("Dialog01"));
 				Assert.Equal("StartMenu", Engine.sceneName);
 				p.Do("click StartButton", "wait 1.5");
-				Assert.True(Engine.sceneName == "02_title160401" || p.Logged("no such scene: 02_title160401"));
+				Assert.Equal("02_title160401", Engine.sceneName);
 			}
 		}
 
@@ -24,7 +24,7 @@ namespace Tests {
 				PlayerPrefs.SetString("username", "kaz");
 				p.Start().Do("wait 3");
 				Assert.Null(Play.Find("Dialog01"));
-				Assert.True(Engine.sceneName == "02_title160401" || p.Logged("no such scene: 02_title160401"));
+				Assert.Equal("02_title160401", Engine.sceneName);
 			}
 		}
 
