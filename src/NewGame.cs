@@ -40,7 +40,7 @@ public class NewGame : MonoBehaviour
 		else
 		{
 			Debug.Log("NewGame.");
-			iTween.FadeTo(GameObject.Find("mask"), iTween.Hash("a", 1, "time", 3f, "oncomplete", "NextScene", "oncompletetarget", this.gameObject));
+			iTween.FadeTo(GameObject.Find("mask"), iTween.Hash("a", 1, "time", 3f, "oncomplete", "NextMenu", "oncompletetarget", this.gameObject));
 		}
 	}
 	
