@@ -1,6 +1,7 @@
 // The host's title scene: built in code from what its scripts look up. UserDataManager and
 // LogoManager stand on objects of their own names; the buttons they share go to LogoManager, whose
-// handlers read the saved data when pressed; UserDataManager's are reached with call. The older
+// handlers read the saved data when pressed, but ReviewOk goes to UserDataManager's DataResetOk,
+// which clears the trophies too; the others are reached with call. The older
 // pieces sit on what they served: NewGame.cs on NewGame, DataReset on ReviewOk (RevText holds its
 // Text beside the managers' TextMesh, RevOk is ReviewOk's label), BackupReset on its own object.
 using UnityEngine;
@@ -46,7 +47,7 @@ namespace Example {
 			newGame.gameObject.AddComponent<NewGame>();
 			GameObject review = Make.Obj("ReviewMenu", null, 0, 8);
 			Make.Mesh("RevText", review, "Reset saved data?", 0, 1).gameObject.AddComponent<Text>();
-			Button reviewOk = Make.Button("ReviewOk", review, logo, "DataResetOk", null, -1, 0);
+			Button reviewOk = Make.Button("ReviewOk", review, user, "DataResetOk", null, -1, 0);
 			reviewOk.gameObject.AddComponent<DataReset>();
 			Make.Text("RevOk", reviewOk.gameObject, "OK");
 			Make.Button("ReviewNo", review, logo, "DataResetNo", null, 1, 0);

@@ -61,8 +61,10 @@ namespace Tests {
 		[Fact]
 		public void ReviewOkClearsOnceThenTheNameInputComesIn () {
 			using (var p = Title("kaz", 1)) {
+				PlayerPrefs.SetInt("trophy1", 3);
 				p.Do("click NewGame", "wait 1.2", "click ReviewOk");
 				Assert.Equal(0, PlayerPrefs.GetInt("highscore1"));
+				Assert.Equal(0, PlayerPrefs.GetInt("trophy1"));
 				Assert.Equal(0, PlayerPrefs.GetInt("playflg"));
 				Assert.Equal("", PlayerPrefs.GetString("username"));
 				Assert.Contains("Cleared.", Play.Find("RevText").GetComponent<TextMesh>().text);
@@ -75,14 +77,14 @@ namespace Tests {
 		}
 
 		[Fact]
-		public void ReviewNoGoesBackAndUserDataManagerAlsoClearsTrophies () {
+		public void ReviewNoGoesBackAndLogoManagerAlsoClears () {
 			using (var p = Title("kaz", 1)) {
-				PlayerPrefs.SetString("trophy1", "2");
 				p.Do("click NewGame", "wait 1.2", "click ReviewNo", "wait 3");
 				Assert.Equal(8f, Play.Find("ReviewMenu").transform.position.y);
 				Assert.Equal(-2f, Play.Find("StartMenu").transform.position.y);
-				p.Do("call UserDataManager DataResetOk");
-				Assert.Equal("", PlayerPrefs.GetString("trophy1"));
+				p.Do("call LogoManager DataResetOk");
+				Assert.Equal(0, PlayerPrefs.GetInt("highscore1"));
+				Assert.Equal("", PlayerPrefs.GetString("username"));
 				Assert.Equal(0, PlayerPrefs.GetInt("playflg"));
 				Assert.Null(Play.Find("Continue"));
 			}
