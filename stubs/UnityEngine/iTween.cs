@@ -13,7 +13,7 @@ public class iTween : MonoBehaviour {
 	Hashtable args;
 	EaseType ease = EaseType.linear;
 	float time = 1f, delay, clock;
-	bool started, paused, stopped, local;
+	bool begun, paused, stopped, local;
 	bool hx, hy, hz;	// the axes named in args
 	Vector3 amount;	// x, y, z from args, 0 when absent
 	Vector3 start, end;
@@ -157,7 +157,7 @@ public class iTween : MonoBehaviour {
 		if (clock < delay) {
 			return;
 		}
-		if (!started) {
+		if (!begun) {
 			Begin();
 		}
 		float elapsed = clock - delay;
@@ -170,7 +170,7 @@ public class iTween : MonoBehaviour {
 
 	// Captures the start values when the tween begins (after its delay).
 	void Begin () {
-		started = true;
+		begun = true;
 		if (kind == "value") {
 			fromValue = Num(args["from"]);
 			toValue = Num(args["to"]);
