@@ -132,7 +132,7 @@ namespace UnityEngine {
 		}
 
 		public static float Range (float min, float max) {
-			return min + (float)random.NextDouble() * (max - min);
+			return min + random.Next(0, 16777217) / 16777216f * (max - min);
 		}
 	}
 
