@@ -938,7 +938,7 @@ public class GameManager : MonoBehaviour {
 			if (hlength > 10) {
 				hlength = 10;
 			}
-			for (int i = 0; i <= hlength; i++) {
+			for (int i = 0; i < hlength; i++) {
 				if (array [i] != string.Empty) {
 					httt = httt + array [i]+",";
 				}

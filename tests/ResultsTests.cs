@@ -122,14 +122,14 @@ namespace Tests {
 		public void ALowerScoreKeepsTheHighScoreAndTheListKeepsItsOrderAndLength () {
 			using (var p = new Play()) {
 				PlayerPrefs.SetInt("highscore1", 99999);
-				PlayerPrefs.SetString("highscores1", "99999,100,90,80,70,60,50,40,30,20,10,");
+				PlayerPrefs.SetString("highscores1", "99999,100,90,80,70,60,50,40,30,20,");
 				p.Start();
 				Board.Stage(p, 1);
 				Clear(p);
 				p.Do("wait 3.5", "click ClearEffect");
 				string total = Text("ClearTotalScore");
 				Assert.Equal(99999, PlayerPrefs.GetInt("highscore1"));
-				Assert.Equal("99999," + total + ",100,90,80,70,60,50,40,30,20,", PlayerPrefs.GetString("highscores1"));
+				Assert.Equal("99999," + total + ",100,90,80,70,60,50,40,30,", PlayerPrefs.GetString("highscores1"));
 				Assert.Equal(10, Y("HighScoreFlg"));
 			}
 		}
