@@ -14,7 +14,7 @@ namespace Example {
 			enemy.AddComponent<SimpleTestBundleScript>();
 			Make.Prefab("enemy10_test", enemy);
 			TestAssetBundleManager manager = Make.Obj("TestAssetBundleManager").AddComponent<TestAssetBundleManager>();
-			manager.url = "http://games.example/AssetBundles/Enemy10_test";
+			manager.url = "http://games.example/AssetBundles/enemybundle";
 			Make.Obj("TestAssetBundleController").AddComponent<TestAssetBundleController>().assetBundleManager = manager;
 			SimpleCubeAssetLoader2 loader = Make.Obj("SimpleCubeAssetLoader2").AddComponent<SimpleCubeAssetLoader2>();
 			loader.url = "http://games.example/AssetBundles/";

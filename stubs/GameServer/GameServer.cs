@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Runtime.CompilerServices;
 using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Json;
@@ -115,11 +114,9 @@ public class GameServer {
 		return "{\"sts\":" + sts + ",\"mes\":" + S (mes) + ",\"uid\":" + S (id) + ",\"kind\":" + kind + ",\"num\":" + count + "}";
 	}
 
-	// Data files sit beside the program; a project referencing this one gets only one of the two bundle
-	// files whose names differ only in case (MSBuild drops the other), so fall back to this source folder.
-	static string DataFile (string name, [CallerFilePath] string source = "") {
-		string file = Path.Combine (AppContext.BaseDirectory, name);
-		return File.Exists (file) ? file : Path.Combine (Path.GetDirectoryName (source), name);
+	// Data files sit beside the program.
+	static string DataFile (string name) {
+		return Path.Combine (AppContext.BaseDirectory, name);
 	}
 
 	static void Fail (HttpListenerContext context, int status, string text) {
