@@ -11,7 +11,6 @@ namespace Example {
 	public static class Host {
 		public const string FirstScene = "StartMenu";
 		static Vector3 mouse;
-		static bool held;
 
 		public static void Main (string[] args) {
 			Start();
@@ -54,13 +53,11 @@ namespace Example {
 			case "down":
 			case "move":
 				mouse = new Vector3(Num(w[1]), Num(w[2]), 0);
-				Input.Set(mouse, w[0] == "down", true, false);
-				held = true;
+				Input.Set(mouse, w[0] == "down", false);
 				Frame();
 				break;
 			case "up":
-				held = false;
-				Input.Set(mouse, false, false, true);
+				Input.Set(mouse, false, true);
 				Frame();
 				break;
 			case "load":
@@ -78,7 +75,7 @@ namespace Example {
 
 		static void Frame () {
 			Engine.Frame();
-			Input.Set(mouse, false, held, false);
+			Input.Set(mouse, false, false);
 		}
 
 		static float Num (string s) {

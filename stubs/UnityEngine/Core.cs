@@ -58,10 +58,6 @@ namespace UnityEngine {
 			return FindObjectsOfType(type).FirstOrDefault();
 		}
 
-		public static T FindObjectOfType<T> () where T : Object {
-			return (T)FindObjectOfType(typeof(T));
-		}
-
 		public static Object[] FindObjectsOfType (Type type) {
 			return Engine.objects.Where(g => g.activeInHierarchy)
 				.SelectMany(g => g.components).Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
@@ -98,7 +94,6 @@ namespace UnityEngine {
 
 		public Transform transform { get { return (Transform)components[0]; } }
 		public GameObject gameObject { get { return this; } }
-		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy {
 			get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
@@ -116,7 +111,7 @@ namespace UnityEngine {
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.gameObject = this;
 			components.Add(c);
-			if (!Engine.building) Engine.Wake();
+			if (!Engine.building) Engine.Wake(new[] { this });
 			return c;
 		}
 
@@ -167,27 +162,15 @@ namespace UnityEngine {
 		public GameObject gameObject { get { return owner; } internal set { owner = value; } }
 		public Transform transform { get { return owner.transform; } }
 		public override string name { get { return owner.name; } set { owner.name = value; } }
-		public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
 		public T GetComponent<T> () {
 			return owner.GetComponent<T>();
-		}
-
-		public Component GetComponent (Type type) {
-			return owner.GetComponent(type);
 		}
 
 		public T[] GetComponentsInChildren<T> (bool includeInactive = false) {
 			return owner.GetComponentsInChildren<T>(includeInactive);
 		}
 
-		public void SendMessage (string methodName) {
-			owner.SendMessage(methodName);
-		}
-
-		public void SendMessage (string methodName, object value) {
-			owner.SendMessage(methodName, value);
-		}
 	}
 
 	public class Behaviour : Component {
@@ -277,7 +260,7 @@ namespace UnityEngine {
 			pendingLoad = null;
 			sceneName = null;
 			Time.time = 0; Time.frameCount = 0;
-			Input.Set(Vector3.zero, false, false, false);
+			Input.Set(Vector3.zero, false, false);
 		}
 
 		/// <summary>Destroys the scene but the kept objects and builds the named one.</summary>
@@ -348,9 +331,9 @@ namespace UnityEngine {
 			return !b.destroyed && b.enabled && b.gameObject.inScene && b.gameObject.activeInHierarchy;
 		}
 
-		/// <summary>Calls Awake on every behaviour of an active scene object that has not had it.</summary>
-		internal static void Wake () {
-			foreach (GameObject go in objects.ToArray()) {
+		/// <summary>Calls Awake on every behaviour of an active scene object (of LIST, else all) that has not had it.</summary>
+		internal static void Wake (IEnumerable<GameObject> list = null) {
+			foreach (GameObject go in (list ?? objects).ToArray()) {
 				foreach (Component c in go.components.ToArray()) {
 					var b = c as MonoBehaviour;
 					if (b == null || b.awoken || b.destroyed || !go.activeInHierarchy || !go.inScene) continue;
@@ -465,24 +448,24 @@ namespace UnityEngine {
 
 		internal static Object Instantiate (Object original) {
 			if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
-			var comp = original as Component;
-			var go = comp != null ? comp.gameObject : original as GameObject;
-			if (go == null) return (Object)original.GetType().GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);
+			var go = (GameObject)original;
 			var map = new Dictionary<object, object>();
 			var pairs = new List<Tuple<Component, Component>>();
 			GameObject copy = Clone(go, map, pairs);
 			foreach (var p in pairs) CopyFields(p.Item1, p.Item2, map);
 			copy.name = go.name + "(Clone)";
 			copy.transform.localPosition = go.transform.position;
-			Register(copy);
-			if (!building) Wake();
-			return comp != null ? (Object)map[comp] : copy;
+			var added = new List<GameObject>();
+			Register(copy, added);
+			if (!building) Wake(added);
+			return copy;
 		}
 
-		static void Register (GameObject go) {
+		static void Register (GameObject go, List<GameObject> added) {
 			go.inScene = true;
 			objects.Add(go);
-			foreach (Transform child in go.transform.children) Register(child.gameObject);
+			added.Add(go);
+			foreach (Transform child in go.transform.children) Register(child.gameObject, added);
 		}
 
 		static GameObject Clone (GameObject src, Dictionary<object, object> map, List<Tuple<Component, Component>> pairs) {

@@ -156,7 +156,6 @@ namespace UnityEngine {
 
 	public class AssetBundleRequest : YieldInstruction {
 		public Object asset;
-		public bool isDone = true;
 	}
 }
 

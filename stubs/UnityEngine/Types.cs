@@ -113,10 +113,7 @@ namespace UnityEngine {
 	public static class Mathf {
 		public const float PI = (float)Math.PI;
 		public static float Sin (float f) { return (float)Math.Sin(f); }
-		public static float Cos (float f) { return (float)Math.Cos(f); }
-		public static float Pow (float f, float p) { return (float)Math.Pow(f, p); }
 		public static float Clamp01 (float v) { return v < 0 ? 0 : v > 1 ? 1 : v; }
-		public static float Lerp (float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 	}
 
 	public static class Random {
@@ -165,18 +162,17 @@ namespace UnityEngine {
 	}
 
 	public static class Input {
-		static bool down, held, up;
+		static bool down, up;
 		public static Vector3 mousePosition { get; private set; }
 
 		/// <summary>Set by the host each frame: the mouse position and button edges.</summary>
-		public static void Set (Vector3 position, bool pressed, bool holding, bool released) {
+		public static void Set (Vector3 position, bool pressed, bool released) {
 			mousePosition = position;
-			down = pressed; held = holding; up = released;
+			down = pressed; up = released;
 		}
 
 		public static bool GetMouseButtonDown (int button) { return button == 0 && down; }
 		public static bool GetMouseButtonUp (int button) { return button == 0 && up; }
-		public static bool GetMouseButton (int button) { return button == 0 && held; }
 	}
 
 	public class Camera : Behaviour {

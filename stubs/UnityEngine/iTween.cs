@@ -20,7 +20,7 @@ public class iTween : MonoBehaviour {
 	float fromValue, toValue, value;
 	bool hasAlpha;
 	float alpha;
-	object[] parts;	// SpriteRenderer, Text, TextMesh and Image of a fade
+	object[] parts;	// SpriteRenderer, UI Graphic (Text, Image) and TextMesh of a fade
 	float[] fadeStart, fadeEnd;
 
 	public static Hashtable Hash (params object[] args) {
@@ -322,9 +322,8 @@ public class iTween : MonoBehaviour {
 	static object[] FadeParts (GameObject target) {
 		ArrayList list = new ArrayList();
 		list.AddRange(target.GetComponentsInChildren<SpriteRenderer>(true));
-		list.AddRange(target.GetComponentsInChildren<Text>(true));
+		list.AddRange(target.GetComponentsInChildren<Graphic>(true));
 		list.AddRange(target.GetComponentsInChildren<TextMesh>(true));
-		list.AddRange(target.GetComponentsInChildren<Image>(true));
 		return list.ToArray();
 	}
 
@@ -332,13 +331,10 @@ public class iTween : MonoBehaviour {
 		if (part is SpriteRenderer) {
 			return ((SpriteRenderer)part).color.a;
 		}
-		if (part is Text) {
-			return ((Text)part).color.a;
+		if (part is Graphic) {
+			return ((Graphic)part).color.a;
 		}
-		if (part is TextMesh) {
-			return ((TextMesh)part).color.a;
-		}
-		return ((Image)part).color.a;
+		return ((TextMesh)part).color.a;
 	}
 
 	// Skips a part destroyed while the fade runs.
@@ -349,15 +345,12 @@ public class iTween : MonoBehaviour {
 		if (part is SpriteRenderer) {
 			SpriteRenderer sprite = (SpriteRenderer)part;
 			sprite.color = WithAlpha(sprite.color, a);
-		} else if (part is Text) {
-			Text text = (Text)part;
-			text.color = WithAlpha(text.color, a);
-		} else if (part is TextMesh) {
+		} else if (part is Graphic) {
+			Graphic graphic = (Graphic)part;
+			graphic.color = WithAlpha(graphic.color, a);
+		} else {
 			TextMesh mesh = (TextMesh)part;
 			mesh.color = WithAlpha(mesh.color, a);
-		} else {
-			Image image = (Image)part;
-			image.color = WithAlpha(image.color, a);
 		}
 	}
 
