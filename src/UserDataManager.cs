@@ -114,9 +114,9 @@ public class UserDataManager : MonoBehaviour {
 				GameObject.Find("NewGame").transform.position = new Vector3(10,GameObject.Find("NewGame").transform.position.y,GameObject.Find("NewGame").transform.position.z);
 			}else{
 				Debug.Log("newgame");
-				// Once hidden, Continue can no longer be found with GameObject.Find, which skips
-				// inactive objects.
-				GameObject.Find("Continue").SetActive(false);
+				if(GameObject.Find("Continue")){
+					GameObject.Find("Continue").SetActive(false);
+				}
 			}
 		}else{
 			Debug.Log("noname and noid");

@@ -16,7 +16,13 @@ namespace Tests {
 		}
 
 		[Fact]
-		public void SavedPlayerIsGreetedContinueOpensTheMapNewGameAsksToReset () {
+		public void SavedPlayerIsGreetedContinueOnlyWithASavedGameOpensTheMapNewGameAsksToReset () {
+			using (var p = Title("kaz")) {
+				Assert.Equal("Hello!\nkaz!", Play.Find("NameText").GetComponent<Text>().text);
+				Assert.Null(Play.Find("Continue"));
+				Assert.NotNull(Play.Find("NewGame"));
+				Assert.False(p.Logged("Exception"));
+			}
 			using (var p = Title("kaz", 1)) {
 				Assert.Equal("Hello!\nkaz!", Play.Find("NameText").GetComponent<Text>().text);
 				Assert.Equal(-2f, Play.Find("StartMenu").transform.position.y);
