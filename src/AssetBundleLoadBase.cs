@@ -3,18 +3,21 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// バンドルのアセット読み込み：アセットが揃うまで回るコルーチン
+/// バンドルのアセット読み込み：バンドルのダウンロード、続いてアセットが揃うまで回るコルーチン
 /// </summary>
 public class AssetBundleLoadBase : IEnumerator {
 	private string bundleName;
 	private string assetName;
 	private Type type;
 	private UnityEngine.Object asset;
+	private WWW www;
+	private bool failed;
 
-	public AssetBundleLoadBase (string bundleName, string assetName, Type type) {
+	public AssetBundleLoadBase (string bundleName, string assetName, Type type, WWW www = null) {
 		this.bundleName = bundleName;
 		this.assetName = assetName;
 		this.type = type;
+		this.www = www;
 	}
 
 	public object Current {
@@ -22,10 +25,22 @@ public class AssetBundleLoadBase : IEnumerator {
 	}
 
 	public bool MoveNext () {
-		if (asset == null) {
+		if (www != null) {
+			if (!www.isDone) {
+				return true;
+			}
+			failed = www.error != null;
+			if (failed) {
+				Debug.Log("bundle load failed:" + www.error);
+			} else {
+				AssetBundleManager.bundles[bundleName] = www.assetBundle;
+			}
+			www = null;
+		}
+		if (asset == null && !failed) {
 			asset = AssetBundleManager.LoadAsset(bundleName, assetName, type);
 		}
-		return asset == null;
+		return asset == null && !failed;
 	}
 
 	public void Reset () {

@@ -8,23 +8,16 @@ using UnityEngine;
 public static class AssetBundleManager {
 	public static string baseURL;
 	public static string[] manifest;
-	private static Dictionary<string, AssetBundle> bundles = new Dictionary<string, AssetBundle>();
+	public static Dictionary<string, AssetBundle> bundles = new Dictionary<string, AssetBundle>();
 
-	//アンロードされていたらもう一度ダウンロード
+	//アンロードされていたらもう一度ダウンロード（ダウンロードはリクエストが待つ）
 	public static AssetBundleLoadBase LoadAssetAsync (string bundleName, string assetName, Type type) {
 		if (manifest == null || Array.IndexOf(manifest, bundleName) < 0) {
 			Debug.Log("not in manifest:" + bundleName);
 			return null;
 		}
-		if (!bundles.ContainsKey(bundleName)) {
-			WWW www = WWW.LoadFromCacheOrDownload(baseURL + bundleName, 0);
-			if (www.error != null) {
-				Debug.Log("bundle load failed:" + www.error);
-				return null;
-			}
-			bundles[bundleName] = www.assetBundle;
-		}
-		return new AssetBundleLoadBase(bundleName, assetName, type);
+		WWW www = bundles.ContainsKey(bundleName) ? null : WWW.LoadFromCacheOrDownload(baseURL + bundleName, 0);
+		return new AssetBundleLoadBase(bundleName, assetName, type, www);
 	}
 
 	public static void UnloadAssetBundle (string bundleName) {

@@ -33,6 +33,27 @@ namespace Tests {
 		}
 
 		[Fact]
+		public void RequestWaitsForItsDownloadThenKeepsTheBundleOrLogsTheFailure () {
+			using (var p = new Play().Start()) {
+				p.Do("load AssetBundleTest", "wait 2");
+				AssetBundleManager.UnloadAssetBundle("enemy10_test");
+				var www = WWW.LoadFromCacheOrDownload(AssetBundleManager.baseURL + "enemy10_test", 0);
+				www.isDone = false;
+				var request = new AssetBundleLoadBase("enemy10_test", "enemy10_test", typeof(GameObject), www);
+				Assert.True(request.MoveNext());
+				Assert.Null(AssetBundleManager.LoadAsset("enemy10_test", "enemy10_test", typeof(GameObject)));
+				www.isDone = true;
+				Assert.False(request.MoveNext());
+				Assert.Equal("enemy10_test", request.GetAsset<GameObject>().name);
+				AssetBundleManager.UnloadAssetBundle("enemy10_test");
+				request = new AssetBundleLoadBase("enemy10_test", "enemy10_test", typeof(GameObject), new WWW(AssetBundleManager.baseURL + "missing"));
+				Assert.False(request.MoveNext());
+				Assert.True(p.Logged("bundle load failed:404"));
+				Assert.Null(request.GetAsset<GameObject>());
+			}
+		}
+
+		[Fact]
 		public void TimeLimitEndsALoadThatNeverFinishes () {
 			using (var p = new Play().Start()) {
 				p.Do("load AssetBundleTest", "wait 2");
