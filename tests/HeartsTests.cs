@@ -90,7 +90,11 @@ namespace Tests {
 				string uid = ResultsTests.Register("kaz");
 				p.Start();
 				Board.Stage(p, 1);
+				PlayerPrefs.SetString("heart50b", "receipt");
+				PlayerPrefs.SetInt("heartpoint2", 3);
 				p.Do("call TransactionManager TransactionBuyHeart heart50b", "wait 0.1");
+				Assert.True(p.Logged("\"mes\":\"receipt refused\""));
+				Assert.Equal("", PlayerPrefs.GetString("heart50b"));
 				Assert.Equal(0, Server(uid, 2));
 				Assert.Equal(0, PlayerPrefs.GetInt("heartpoint2"));
 			}

@@ -12,6 +12,7 @@ namespace Tests {
 			for (int i = 0; i < highscores.Length; i++) PlayerPrefs.SetInt("highscore" + (i + 1), highscores[i]);
 			for (int i = 0; trophies != null && i < trophies.Length; i++) PlayerPrefs.SetInt("trophy" + (i + 1), trophies[i]);
 			EventManager.eventflg = 0;
+			StageManager.stagelines = null;
 			p.Start().Do("load " + MapScene, "wait 1.5");
 			return p;
 		}

@@ -93,7 +93,6 @@ namespace UnityEngine {
 		}
 
 		public Transform transform { get { return (Transform)components[0]; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeInHierarchy {
 			get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
@@ -408,7 +407,7 @@ namespace UnityEngine {
 			return System.Convert.ChangeType(value, type);
 		}
 
-		internal static void Send (GameObject go, string name, object value, bool hasValue) {
+		internal static void Send (GameObject go, string name, object value, bool hasValue, bool requireReceiver = true) {
 			bool found = false;
 			foreach (Component c in go.components.ToArray()) {
 				if (!(c is MonoBehaviour) || c.destroyed) continue;
@@ -416,7 +415,7 @@ namespace UnityEngine {
 				found = true;
 				Call(c, name, value, hasValue);
 			}
-			if (!found) Debug.LogError("SendMessage " + name + " has no receiver! (" + go.name + ")");
+			if (!found && requireReceiver) Debug.LogError("SendMessage " + name + " has no receiver! (" + go.name + ")");
 		}
 
 		internal static void Destroy (Object obj, float t) {

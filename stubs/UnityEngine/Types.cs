@@ -1,12 +1,11 @@
 // Stand-in for the Unity engine (not available here): transforms, vectors and colours, time,
 // input, 2D raycasts, logging, drawing and sound components that only keep their values.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine {
-	public class Transform : Component, IEnumerable {
+	public class Transform : Component {
 		[NonSerialized] internal Transform parentTransform;
 		[NonSerialized] internal List<Transform> children = new List<Transform>();
 		public Vector3 localPosition;
@@ -50,10 +49,6 @@ namespace UnityEngine {
 			list.Remove(this);
 			list.Insert(Math.Min(index, list.Count), this);
 		}
-
-		public IEnumerator GetEnumerator () {
-			return children.ToArray().GetEnumerator();
-		}
 	}
 
 	public struct Vector3 {
@@ -70,9 +65,6 @@ namespace UnityEngine {
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator * (Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator * (float d, Vector3 a) { return a * d; }
-		public static Vector3 operator / (Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
-		public static bool operator == (Vector3 a, Vector3 b) { return a.x == b.x && a.y == b.y && a.z == b.z; }
-		public static bool operator != (Vector3 a, Vector3 b) { return !(a == b); }
 		public static implicit operator Vector2 (Vector3 v) { return new Vector2(v.x, v.y); }
 
 		public static Vector3 Lerp (Vector3 a, Vector3 b, float t) {
@@ -80,8 +72,6 @@ namespace UnityEngine {
 			return a + (b - a) * t;
 		}
 
-		public override bool Equals (object o) { return o is Vector3 && this == (Vector3)o; }
-		public override int GetHashCode () { return x.GetHashCode() ^ y.GetHashCode() ^ z.GetHashCode(); }
 		public override string ToString () { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z); }
 	}
 

@@ -249,9 +249,9 @@ public class iTween : MonoBehaviour {
 			return;
 		}
 		if (args.Contains("oncompleteparams")) {
-			completeTarget.SendMessage(oncomplete, args["oncompleteparams"]);
+			Engine.Send(completeTarget, oncomplete, args["oncompleteparams"], true, false);
 		} else {
-			completeTarget.SendMessage(oncomplete);
+			Engine.Send(completeTarget, oncomplete, null, false, false);
 		}
 	}
 
@@ -265,9 +265,9 @@ public class iTween : MonoBehaviour {
 			return;
 		}
 		if (kind == "value") {
-			updateTarget.SendMessage(onupdate, (float)value);
+			Engine.Send(updateTarget, onupdate, (float)value, true, false);
 		} else {
-			updateTarget.SendMessage(onupdate);
+			Engine.Send(updateTarget, onupdate, null, false, false);
 		}
 	}
 
