@@ -248,11 +248,7 @@ public class iTween : MonoBehaviour {
 		if (oncomplete == null || completeTarget == null) {
 			return;
 		}
-		if (args.Contains("oncompleteparams")) {
-			Engine.Send(completeTarget, oncomplete, args["oncompleteparams"], true, false);
-		} else {
-			Engine.Send(completeTarget, oncomplete, null, false, false);
-		}
+		Engine.Send(completeTarget, oncomplete, args["oncompleteparams"], args.Contains("oncompleteparams"), false);
 	}
 
 	void Updated () {
@@ -264,11 +260,7 @@ public class iTween : MonoBehaviour {
 		if (updateTarget == null) {
 			return;
 		}
-		if (kind == "value") {
-			Engine.Send(updateTarget, onupdate, (float)value, true, false);
-		} else {
-			Engine.Send(updateTarget, onupdate, null, false, false);
-		}
+		Engine.Send(updateTarget, onupdate, value, kind == "value", false);
 	}
 
 	void Halt () {
