@@ -37,10 +37,13 @@ public class AssetBundleLoadBase : IEnumerator {
 			}
 			www = null;
 		}
-		if (asset == null && !failed) {
+		if (failed) {
+			return false;
+		}
+		if (asset == null) {
 			asset = AssetBundleManager.LoadAsset(bundleName, assetName, type);
 		}
-		return asset == null && !failed;
+		return asset == null;
 	}
 
 	public void Reset () {
