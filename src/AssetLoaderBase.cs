@@ -25,6 +25,7 @@ public class AssetLoaderBase : MonoBehaviour {
 			yield break;
 		}
 		yield return StartCoroutine(request);
-		Debug.Log("loaded " + assetName);
+		if (request.GetAsset<GameObject>() != null)
+			Debug.Log("loaded " + assetName);
 	}
 }
