@@ -180,6 +180,7 @@ public class ClearButton : MonoBehaviour {
 				}
 				GameObject.Find("LifeupButton").SendMessage("LifeUpdate");
 				GameObject.Find("GameManager").SendMessage("Continue");
+				pushflg = false;
 			}else{
 				SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE16");
 				pushflg = false;

@@ -202,15 +202,17 @@ public class ClearEffect : MonoBehaviour {
 				}
 			}
 
-		}		
+		}else{
+			Debug.Log(www.error);
+		}
 	}
 	/// <summary>
 	/// 各点数を次々と表示
 	/// </summary>
 	/// 
 	//ハイスコア
-	void SetScore(int n){
-		highscore.text = string.Empty + n;
+	void SetScore(float n){
+		highscore.text = string.Empty + (int)n;
 	}
 
 	void ScoreView3(){
@@ -218,8 +220,8 @@ public class ClearEffect : MonoBehaviour {
 		iTween.MoveTo (GameObject.Find ("ClearAverageCombo"), iTween.Hash ("x", 0.7f, "time", 1f, "oncomplete","ScoreView9","oncompletetarget",gameObject));
 	}
 	//平均コンボ数
-	void SetAvarageCombo(int n){
-		avaragecombo.text = string.Empty + n;
+	void SetAvarageCombo(float n){
+		avaragecombo.text = string.Empty + (int)n;
 	}
 
 	void ScoreView9(){
@@ -227,8 +229,8 @@ public class ClearEffect : MonoBehaviour {
 		iTween.MoveTo (GameObject.Find ("ClearComboBonus"), iTween.Hash ("x",0.7f, "time", 1f,"oncomplete","ScoreView4","oncompletetarget",gameObject));
 	}
 	//コンボボーナス
-	void SetComboBonus(int n){
-		combobonus.text = "(+" + n + ")";
+	void SetComboBonus(float n){
+		combobonus.text = "(+" + (int)n + ")";
 	}
 
 	void ScoreView4(){
@@ -236,8 +238,8 @@ public class ClearEffect : MonoBehaviour {
 		iTween.MoveTo (GameObject.Find ("ClearTotalAttackNum"), iTween.Hash ("x",0.7f, "time", 1f,"oncomplete","ScoreView10","oncompletetarget",gameObject));
 	}
 	//総攻撃回数
-	void SetTotalAttackNum(int n){
-		totalattack.text = string.Empty + n;
+	void SetTotalAttackNum(float n){
+		totalattack.text = string.Empty + (int)n;
 	}
 
 
@@ -246,8 +248,8 @@ public class ClearEffect : MonoBehaviour {
 		iTween.MoveTo (GameObject.Find ("ClearPerfectBonus"), iTween.Hash ("x", 0.7f, "time", 1f, "oncomplete","ScoreView5","oncompletetarget",gameObject));
 	}
 	//パーフェクトボーーナス
-	void SetPerfectBonus(int n){
-		perfectbonus.text = "(+" + n + ")";
+	void SetPerfectBonus(float n){
+		perfectbonus.text = "(+" + (int)n + ")";
 	}
 
 
@@ -279,8 +281,8 @@ public class ClearEffect : MonoBehaviour {
 		cleartime.text = string.Empty + str + "s";
 	}
 	//クリアタイムボーナス
-	void SetClearTimeBonus(int n){
-		cleartimebonus.text = "(+" + n + ")";
+	void SetClearTimeBonus(float n){
+		cleartimebonus.text = "(+" + (int)n + ")";
 	}
 
 
@@ -289,8 +291,8 @@ public class ClearEffect : MonoBehaviour {
 		iTween.MoveTo (GameObject.Find ("ClearTotalScoreText"), iTween.Hash ("x", -0.9f, "time", 1f, "oncomplete","ScoreView7","oncompletetarget",gameObject));
 	}
 	//トータル
-	void SetTotalScore(int n){
-		totalscore.text = string.Empty + n;
+	void SetTotalScore(float n){
+		totalscore.text = string.Empty + (int)n;
 		if (n > TotalScore / 1.5 && alermflg == false) {
 			alermflg = true;
 		}
@@ -307,7 +309,7 @@ public class ClearEffect : MonoBehaviour {
 	}
 
 	void ScoreViewEnd(){
-		MakeExplosion ();
+		if (allfix == false) MakeExplosion ();
 	}
 
 	/// <summary>

@@ -24,7 +24,7 @@ public class CountDown:MonoBehaviour {
 		iTween.MoveTo (GameObject.Find ("maskdrop"), iTween.Hash ("y", -2.43f, "time", 0f));
 		
 		//黒いマスクの表示
-		iTween.FadeTo (GameObject.Find ("maskdrop"), iTween.Hash ("y", 1f, "time", 0f));
+		iTween.FadeTo (GameObject.Find ("maskdrop"), iTween.Hash ("a", 1f, "time", 0f));
 		
 		//顔隠す
 		iTween.ScaleTo (gameObject, iTween.Hash ("x", 0d, "y", 0d, "time", 0f));

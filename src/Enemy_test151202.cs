@@ -279,9 +279,9 @@ public class Enemy_test151202 : MonoBehaviour {
         enemyHp.text = string.Empty + afterhp;
         nowhp = afterhp;
     }
-    private void SetNowHp(int n)
+    private void SetNowHp(float n)
     {
-        enemyHp.text = string.Empty + n;
+        enemyHp.text = string.Empty + (int)n;
     }
     private void TimeFlgOk()
     {

@@ -81,7 +81,7 @@ public class Enemy_test151202_160311org : MonoBehaviour
 
         iTween.MoveTo(gameObject,
                iTween.Hash("y", EnemyEnd, "time", EnemySpeed,
-               "easetype", iTween.EaseType.linear, "oncomplete", "EnemysAttack",
+               "easetype", iTween.EaseType.linear, "oncomplete", attacktype == 1 ? "EnemysAttackB" : "EnemysAttack",
                "oncompletetarget", gameObject));
     }
     void EnemysAttackB()

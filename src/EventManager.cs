@@ -59,9 +59,9 @@ public class EventManager : MonoBehaviour {
 			Debug.Log(www.text);
 			string tmp = www.text;
 			tmp = tmp.Replace("\\n","\n");
-			string[] list = tmp.Split(new string[]{","},System.StringSplitOptions.None);
+			string[] list = tmp.Split(new string[]{","},2,System.StringSplitOptions.None);
 			string[] eventid = list[0].Split(new string[]{"="},System.StringSplitOptions.None);
-			string[] eventtexts = list[1].Split(new string[]{"="},System.StringSplitOptions.None);
+			string[] eventtexts = list[1].Split(new string[]{"="},2,System.StringSplitOptions.None);
 			eventflg = int.Parse(eventid[1]);
 			eventtext = eventtexts[1];
 			newstext = eventtexts[1];

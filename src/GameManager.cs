@@ -784,8 +784,8 @@ public class GameManager : MonoBehaviour {
 		iTween.ScaleTo (GameObject.Find ("AttackDrop"), iTween.Hash("x",siz, "y",siz, "time", 0.5f,"oncomplete","AttackEnd2","oncompletetarget", this.gameObject));
 	}
 
-	void SetAt(int n){
-		atdroptext.text = string.Empty + n;
+	void SetAt(float n){
+		atdroptext.text = string.Empty + (int)n;
 	}
 
 	void AttackEnd2(){//敵に向かって飛ぶ。

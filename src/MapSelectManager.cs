@@ -181,7 +181,7 @@ public class MapSelectManager : MonoBehaviour
         public void ButtonChange(int n)
         {
             Debug.Log("buttonchange" + n);
-            for (int i = 1; i < stagemax; i++)
+            for (int i = 1; i <= stagemax; i++)
             {
                 if (GameObject.Find("Stage" + i))
                 {

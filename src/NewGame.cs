@@ -31,6 +31,7 @@ public class NewGame : MonoBehaviour
 
 	public void NewGameOk()
 	{
+		playflg = PlayerPrefs.GetInt("playflg");
 		if (playflg != 0)
 		{
 			Debug.Log("DataReset?");

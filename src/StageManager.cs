@@ -97,9 +97,9 @@ public class StageManager : MonoBehaviour
             char[] csvs = {
                 '\n',
         };
-            string[] lines = www.text.Split(csvs);
+            string[] lines = tmp.Split(csvs);
             Debug.Log(lines.Length);
-            for (int i = 0; i < csvs.Length + 1; i++)
+            for (int i = 0; i < lines.Length; i++)
             {
                 // 一行のデータをカンマ毎に分割
                 string[] list = lines[i].Split(',');
@@ -155,7 +155,7 @@ public class StageManager : MonoBehaviour
             char[] csvs = {
                 '\n',
         };
-            stagelines = www.text.Split(csvs);
+            stagelines = tmp.Split(csvs);
             Debug.Log("stagelines" + stagelines.Length);
             AllStageNum = stagelines.Length - 2;
             for (int i = 1; i < stagelines.Length - 1; i++)

@@ -21,9 +21,7 @@ public static class TimerUtility {
 		float limitTime) {
 		// コルーチン開始時刻
 		DateTime startTime = DateTime.Now;
-		// コルーチン開始
-		component.StartCoroutine (coroutine);
-		// 時間制限付きループ
+		// 時間制限付きループ（コルーチンはこのループだけが進める）
 		while (coroutine.MoveNext ()) {
 			// 制限時間超えてたら中断
 			if(! startTime.IsElapsedTime(limitTime)){

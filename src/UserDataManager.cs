@@ -143,7 +143,7 @@ public class UserDataManager : MonoBehaviour {
 	
 	/// <summary>
 	/// Confirms a reset: it zeroes or blanks every stage score and trophy, clears playflg and the
-	/// saved name, and hides ReviewNo and Continue; the saved userid and this object's fields keep
+	/// saved name, and hides ReviewNo and Continue; the saved userid and this object's other fields keep
 	/// their values.
 	/// </summary>
 	public void DataResetOk(){
@@ -159,6 +159,7 @@ public class UserDataManager : MonoBehaviour {
 			}
 				
 			DataManager.SetInt("playflg" , 0);
+			playflg = 0;
 			DataManager.SetString("username" , "");
 			
 			TextMesh textmess = GameObject.Find("RevText").GetComponent<TextMesh>();

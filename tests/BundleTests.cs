@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -54,16 +55,28 @@ namespace Tests {
 		}
 
 		[Fact]
-		public void TimeLimitEndsALoadThatNeverFinishes () {
+		public void TimeLimitStepsALoadOnceAFrameAndEndsItWhenItNeverFinishes () {
+			int steps = 0;
+			IEnumerator Never () {
+				for (;;) {
+					steps++;
+					yield return null;
+				}
+			}
 			using (var p = new Play().Start()) {
 				p.Do("load AssetBundleTest", "wait 2");
 				var loader = Play.Find("SimpleCubeAssetLoader2").GetComponent<SimpleCubeAssetLoader2>();
 				loader.StartCoroutine(loader.CoroutineTimeOutCheck(new AssetBundleLoadBase("enemy10_test", "nothing", typeof(GameObject)), 0.5f));
+				loader.StartCoroutine(loader.CoroutineTimeOutCheck(Never(), 0.5f));
 				p.Do("wait 0.1");
+				Assert.Equal(4, steps);
 				Assert.False(p.Logged("coroutine Force Break"));
 				Thread.Sleep(600);
 				p.Do("wait 0.1");
 				Assert.True(p.Logged("coroutine Force Break"));
+				steps = 0;
+				p.Do("wait 0.1");
+				Assert.Equal(0, steps);
 			}
 		}
 	}

@@ -102,6 +102,7 @@ namespace Tests {
 			using (var p = Map(new[] { 30 })) {
 				p.Do("click Map01_mask", "wait 1.5", "click Stage2_button", "wait 1.2");
 				Assert.Equal(6f, Play.Find("Stage1").transform.position.x);
+				Assert.Equal(6f, Play.Find("Stage11").transform.position.x);
 				Assert.Equal(0f, Play.Find("mask").transform.position.x);
 				p.Do("wait 1");
 				Assert.Equal("puzzle_test01_16012101", Engine.sceneName);

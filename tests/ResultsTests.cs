@@ -141,7 +141,9 @@ namespace Tests {
 				p.Start();
 				Board.Stage(p, 1);
 				Clear(p);
+				Engine.log.Clear();
 				p.Do("wait 18");
+				Assert.True(p.Logged("Connection refused"));
 				Assert.Equal("" + PlayerPrefs.GetInt("highscore1"), Text("ClearTotalScore"));
 				Assert.Equal("", Text("Ranking"));
 				Assert.Equal(10, X("ViewRankButton"));

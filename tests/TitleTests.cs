@@ -79,6 +79,8 @@ namespace Tests {
 				p.Do("click ReviewOk", "wait 1.2");
 				Assert.Equal(7, PlayerPrefs.GetInt("highscore1"));
 				Assert.Equal(-2f, Play.Find("NameInput").transform.position.y);
+				p.Do("type NameInput ken", "call UserDataManager NameSet", "wait 2", "call UserDataManager NewGameOk", "wait 1.2");
+				Assert.Equal(Map, Engine.sceneName);
 			}
 		}
 
@@ -112,9 +114,9 @@ namespace Tests {
 		}
 
 		[Fact]
-		public void OldNewGameScriptGoesOnToTheMap () {
-			using (var p = Title()) {
-				p.Do("call NewGame NewGameOk", "wait 3.2");
+		public void OldNewGameScriptGoesOnToTheMapAfterAReset () {
+			using (var p = Title("kaz", 1)) {
+				p.Do("click NewGame", "wait 1.2", "click ReviewOk", "call NewGame NewGameOk", "wait 3.2");
 				Assert.Equal(Map, Engine.sceneName);
 			}
 		}
