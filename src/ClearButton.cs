@@ -59,7 +59,7 @@ public class ClearButton : MonoBehaviour {
 			}else{
 				Debug.Log("to nextstage");
 				pushflg = true;
-				SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE14");
+				SoundManager.Instance.PlaySE("SE14");
 				GameManager.stageNum = GameManager.stageNum+1;
 				Application.LoadLevel("puzzle_test01_16012101");
 				pushflg = false;
@@ -70,7 +70,7 @@ public class ClearButton : MonoBehaviour {
 	public void StageSelect(){
 		if(!pushflg){
 			pushflg = true;
-			SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE14");
+			SoundManager.Instance.PlaySE("SE14");
 			var mask = GameObject.Find("mask");
 			// Sorting order 1000 puts the mask in front. It is made transparent at once, and the
 			// zero-time move, whose oncomplete calls EndClear, starts the fade chain.
@@ -182,7 +182,7 @@ public class ClearButton : MonoBehaviour {
 				GameObject.Find("GameManager").SendMessage("Continue");
 				pushflg = false;
 			}else{
-				SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE16");
+				SoundManager.Instance.PlaySE("SE16");
 				pushflg = false;
 			}
 		}

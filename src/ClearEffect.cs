@@ -126,7 +126,7 @@ public class ClearEffect : MonoBehaviour {
 		StartCoroutine ("GetScore");
 
 		//BGM
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayBGM("BGM03", 0.3f);
+		SoundManager.Instance.PlayBGM("BGM03", 0.3f);
 
 		//トロフィーは透明に
 		GameObject.Find ("trophy1").GetComponent<Image> ().color = new Color (1,1,1,0);
@@ -259,7 +259,7 @@ public class ClearEffect : MonoBehaviour {
 	}
 	void ScoreView10(){
 		if (trophy != 0) {
-						SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE26");
+						SoundManager.Instance.PlaySE("SE26");
 						iTween.ValueTo (this.gameObject, iTween.Hash ("from", 0, "to", 1f, "time", 1f, "onupdate", "SetTrophysAlpha"));
 				} else {
 						ScoreView2 ();
@@ -300,7 +300,7 @@ public class ClearEffect : MonoBehaviour {
 	void ScoreView7(){ 
 		if(highscoreflg == true){
 			iTween.MoveTo (GameObject.Find ("HighScoreFlg"), iTween.Hash ("y", -2.5f, "time", 1f));
-			SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE26");
+			SoundManager.Instance.PlaySE("SE26");
 		}
 
 
@@ -373,7 +373,7 @@ public class ClearEffect : MonoBehaviour {
 			if(highscoreflg == true){
 				iTween.MoveTo (GameObject.Find ("HighScoreFlg"), iTween.Hash ("y", -2.5f, "time", 0f));
 				//「パン！」って言う音がする
-				SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE26");
+				SoundManager.Instance.PlaySE("SE26");
 			}
 			
 			//HighScore表示
@@ -395,7 +395,7 @@ public class ClearEffect : MonoBehaviour {
 			allfix = true;
 
 		} else {
-			SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE15");
+			SoundManager.Instance.PlaySE("SE15");
 			iTween.MoveTo (GameObject.Find ("MyScore"), iTween.Hash ("x", -10f, "time", 1f,"oncomplete","ViewRanking2","oncompletetarget",gameObject));
 		}	
 		Debug.Log ("allfix");

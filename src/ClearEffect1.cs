@@ -15,7 +15,7 @@ public class ClearEffect1:MonoBehaviour {
 		
 
 		//BGM取得
-	    SingletonMonoBehaviour<SoundManager>.Instance.PlayBGM("BGM03",0.3f);
+	    SoundManager.Instance.PlayBGM("BGM03",0.3f);
 
 		//ゲームマネージャから取得
 		GameManager gamemanegerscript = GameObject.Find ("GameManager").GetComponent<GameManager> ();
@@ -24,7 +24,7 @@ public class ClearEffect1:MonoBehaviour {
 
 
 		if (trophy == 3) {
-			SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE25");
+			SoundManager.Instance.PlaySE("SE25");
 			Cleartext.text = "Perfect!";
 		}
 		Invoke ("OnPushButton", 3f);
@@ -39,7 +39,7 @@ public class ClearEffect1:MonoBehaviour {
 	/// </summary>
 	public void OnPushButton(){
 		
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE14");
+		SoundManager.Instance.PlaySE("SE14");
 
 		//クリア後の演出を作る
 		GameObject gm = Instantiate(cleareffect);

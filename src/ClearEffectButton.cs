@@ -9,7 +9,7 @@ public class ClearEffectButton : MonoBehaviour {
 	}
 
 	public void ViewRanking(){
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE15");
+		SoundManager.Instance.PlaySE("SE15");
 		iTween.MoveTo (GameObject.Find ("MyScore"), iTween.Hash ("x", -10f, "time", 1f,"oncomplete","ViewRanking2","oncompletetarget",gameObject));
 	}
 	
@@ -18,7 +18,7 @@ public class ClearEffectButton : MonoBehaviour {
 	}
 
 	public void ViewMyScore(){
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE15");
+		SoundManager.Instance.PlaySE("SE15");
 		iTween.MoveTo (GameObject.Find ("RankScore"), iTween.Hash ("x", 10f, "time", 1f,"oncomplete","ViewMyScore2","oncompletetarget",gameObject));
 	}
 	

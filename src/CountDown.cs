@@ -52,7 +52,7 @@ public class CountDown:MonoBehaviour {
 	/// </summary>
 	public void OnComplete1(){
 		//音
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE01");
+		SoundManager.Instance.PlaySE("SE01");
 		//顔出す
 		iTween.FadeTo (GameObject.Find ("mask"), iTween.Hash ("a", 1f, "time", 0f));
 		//数表示
@@ -71,7 +71,7 @@ public class CountDown:MonoBehaviour {
 		iTween.ScaleTo (gameObject, iTween.Hash ("x", 0f, "y", 0f, "time", 0f, "oncomplete", "OnComplete3", "oncompleteparams", "Complete", "oncompletetarget", gameObject));
 	}	
 	public void OnComplete3(){
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE01");
+		SoundManager.Instance.PlaySE("SE01");
 		//画像を数字2に
 		gameObject.GetComponent<SpriteRenderer> ().sprite = num [1];		
 		//数表示
@@ -86,7 +86,7 @@ public class CountDown:MonoBehaviour {
 		iTween.ScaleTo (gameObject, iTween.Hash ("x", 0f, "y", 0f, "time", 0f, "oncomplete", "OnComplete5", "oncompleteparams", "Complete", "oncompletetarget", gameObject));
 	}	
 	public void OnComplete5(){
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE01");
+		SoundManager.Instance.PlaySE("SE01");
 		//画像を数字１に
 		gameObject.GetComponent<SpriteRenderer> ().sprite = num [2];		
 		//数表示
@@ -101,7 +101,7 @@ public class CountDown:MonoBehaviour {
 		iTween.ScaleTo (gameObject, iTween.Hash ("x", 0f, "y", 0f, "time", 0f, "oncomplete", "OnComplete7", "oncompleteparams", "Complete", "oncompletetarget", gameObject));
 	}	
 	public void OnComplete7(){
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE04");
+		SoundManager.Instance.PlaySE("SE04");
 		//画像をスタートに
 		gameObject.GetComponent<SpriteRenderer> ().sprite = num [3];		
 		//数表示

@@ -49,7 +49,7 @@ public class DropDestroy : MonoBehaviour
 
 			if(dropskill==1){		//お菓子が原因のHP回復
 				if(GameManager.userhp<1f){
-					SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE28");
+					SoundManager.Instance.PlaySE("SE28");
 					Instantiate(lifeupeffect);
 					GameManager.Lifeupdate(0.05f);
 				}

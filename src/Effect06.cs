@@ -14,7 +14,7 @@ public class Effect06 : MonoBehaviour {
 	
 	}
 	void MakeExplosion(){
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE08b");
+		SoundManager.Instance.PlaySE("SE08b");
 		float x = Random.Range(-1.5f, 1.5f);		//生成位置
 		float y = Random.Range(2.5f, 4.0f);
 		

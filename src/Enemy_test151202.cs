@@ -170,7 +170,7 @@ public class Enemy_test151202 : MonoBehaviour {
         GameManager.StartPoseMenu();
 
         //SE再生
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE09");
+        SoundManager.Instance.PlaySE("SE09");
         //振動
         iTween.ShakePosition(GameObject.Find("E_Hp"), iTween.Hash(
                                                                         "x", 0.25f,
@@ -188,7 +188,7 @@ public class Enemy_test151202 : MonoBehaviour {
     {
         GameManager.StartPoseMenu();
 
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE12");
+        SoundManager.Instance.PlaySE("SE12");
         iTween.ValueTo(gameObject, iTween.Hash("from", nowhp,
                                             "to", afterhp,
                                             "time", 0.5f,
@@ -201,7 +201,7 @@ public class Enemy_test151202 : MonoBehaviour {
     public void ChangeHp3(int afterhp)
     {
         GameManager.StartPoseMenu();
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE09");
+        SoundManager.Instance.PlaySE("SE09");
         hppos = GameObject.Find("E_Hp").transform.localPosition;
         Debug.Log("hppos=" + hppos);
         iTween.ScaleTo(GameObject.Find("E_Hp"), iTween.Hash("x", 0.05f, "y", 0.05f, "time", 0.0f,
@@ -226,7 +226,7 @@ public class Enemy_test151202 : MonoBehaviour {
         GameManager.StartPoseMenu();
 
         hppos = GameObject.Find("E_Hp").transform.localPosition;
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE08");
+        SoundManager.Instance.PlaySE("SE08");
         iTween.ScaleTo(GameObject.Find("E_Hp"), iTween.Hash("x", 0.05f, "y", 0.05f, "time", 0.0f,
                                                             "oncomplete", "ChangeHp3bEnd",
                                                             "oncompleteparams", afterhp,
@@ -253,7 +253,7 @@ public class Enemy_test151202 : MonoBehaviour {
     }
     public void ChangeHp4(int afterhp)
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE10");
+        SoundManager.Instance.PlaySE("SE10");
         GameObject Effect1 = Instantiate(damageeffect) as GameObject;
         Effect1.transform.position = GameObject.Find("enemy").transform.position;
         Debug.Log(hppos);
@@ -267,7 +267,7 @@ public class Enemy_test151202 : MonoBehaviour {
     }
     public void ChangeHp4b(int afterhp)
     {
-        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE10");
+        SoundManager.Instance.PlaySE("SE10");
         GameObject Effect1 = Instantiate(damageeffect2) as GameObject;
         Effect1.transform.position = GameObject.Find("enemy").transform.position;
         Debug.Log(hppos);
@@ -293,7 +293,7 @@ public class Enemy_test151202 : MonoBehaviour {
         anime.Play("Enemy01_damage");
         if (GameManager.bossflg == false)
         {
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE18");
+            SoundManager.Instance.PlaySE("SE18");
             Debug.Log("zako death1");
 
             while (transform.localScale.x > 0.01f)
@@ -306,11 +306,11 @@ public class Enemy_test151202 : MonoBehaviour {
         }
         else
         {
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE08");
+            SoundManager.Instance.PlaySE("SE08");
             GameObject explosioneffect = Instantiate(Resources.Load("Prefabs/explosion3")) as GameObject;
 
-            SingletonMonoBehaviour<SoundManager>.Instance.StopBGMFade();
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE27");
+            SoundManager.Instance.StopBGMFade();
+            SoundManager.Instance.PlaySE("SE27");
             GameManager.BossFlgFalse();
             Debug.Log("boss death1");
             iTween.MoveTo(gameObject, iTween.Hash("x", UnityEngine.Random.Range(-2, 2), "y", 7, "time", 3, "easetype", iTween.EaseType.easeInCubic, "oncomplete", "EnemyLostEnd", "oncompletetarget", gameObject));

@@ -58,13 +58,13 @@ public class LifeupButton : MonoBehaviour {
 			else
 			{
 				Debug.Log("life4");
-				SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE16");
+				SoundManager.Instance.PlaySE("SE16");
 			}
 		}
 		else
 		{
 			Debug.Log("life5");
-			SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE16");
+			SoundManager.Instance.PlaySE("SE16");
 		}
 	}
 	
@@ -95,7 +95,7 @@ public class LifeupButton : MonoBehaviour {
 			Debug.Log("life7");
 			GetComponent<Image>().color = new Color(1f, 1f, 1f, 0.2f);
 		}
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE28");
+		SoundManager.Instance.PlaySE("SE28");
 		Instantiate(lifeupeffect);
 		GameManager.EndPoseMenu();
 	}
@@ -103,7 +103,7 @@ public class LifeupButton : MonoBehaviour {
 	public void LifeupNg()
 	{
 		Debug.Log("life8");
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE16");
+		SoundManager.Instance.PlaySE("SE16");
 		GameManager.EndPoseMenu();
 	}
 	

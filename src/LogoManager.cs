@@ -72,7 +72,7 @@ public class LogoManager : MonoBehaviour
 
 	public void DataResetOk()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE14");
+		SoundManager.Instance.PlaySE("SE14");
 		//ゲームスタートが初めて押された時はデータをクリア
 		if (gamestartflg == false)
 		{
@@ -100,14 +100,14 @@ public class LogoManager : MonoBehaviour
 	
 	public void DataResetNo()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE15");
+		SoundManager.Instance.PlaySE("SE15");
 		iTween.MoveTo(GameObject.Find("StartMenu"), iTween.Hash("y", -2f, "time", 3f));
 		iTween.MoveTo(GameObject.Find("ReviewMenu"), iTween.Hash("y", 8f, "time", 3f));
 	}
 	
 	public void NewGameOk()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE14");
+		SoundManager.Instance.PlaySE("SE14");
 		playflg = PlayerPrefs.GetInt("playflg");
 		if (playflg != 0)
 		{
@@ -131,7 +131,7 @@ public class LogoManager : MonoBehaviour
 	
 	public void ContinueOk()
 	{
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE14");
+		SoundManager.Instance.PlaySE("SE14");
 		AllButtonFalse();
 		iTween.PunchScale(GameObject.Find("Continue"), iTween.Hash("x", 0, "y", 0, "time", 1f));
 		iTween.FadeTo(GameObject.Find("mask"), iTween.Hash("a", 1, "time", 1f, "oncomplete", "NextScene", "oncompletetarget", this.gameObject));
@@ -158,7 +158,7 @@ public class LogoManager : MonoBehaviour
 		//半角チェック
 		if (Regex.IsMatch(username, @"^[a-zA-Z0-9!-/:-@¥[-`{-~]+$"))
 		{
-			SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE14");
+			SoundManager.Instance.PlaySE("SE14");
 			//メールアドレスは入力機能なし
 			StartCoroutine("GetId");
 			//セーブデータに代入
@@ -170,7 +170,7 @@ public class LogoManager : MonoBehaviour
 		else
 		{
 			Debug.Log("半角以外の入力");
-			SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE16");
+			SoundManager.Instance.PlaySE("SE16");
 			EventManager.ChangeEventText("Please type using half-width characters.\n半角英数字で入力ください。");
 			GameObject dialogcanvas = (GameObject)Instantiate(Resources.Load("Prefabs/Dialog01")) as GameObject;
 			dialogcanvas.name="Dialog01";
@@ -194,12 +194,12 @@ public class LogoManager : MonoBehaviour
 		if (username == string.Empty)
 		{
 			Debug.Log("Ng Name");
-			SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE16");
+			SoundManager.Instance.PlaySE("SE16");
 			GameObject.Find("NamePlaceholder").GetComponent<Text>().text = "Please Input Handle Name.";
 		}
 		else if (Regex.IsMatch(username, @"^[a-zA-Z0-9!-/:-@¥[-`{-~]+$"))
 		{
-			SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE14");
+			SoundManager.Instance.PlaySE("SE14");
 			//メールアドレスは入力機能なし
 			StartCoroutine("GetId");
 			//セーブデータに代入
@@ -211,7 +211,7 @@ public class LogoManager : MonoBehaviour
 		else
 		{
 			Debug.Log("半角以外の入力");
-			SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE16");
+			SoundManager.Instance.PlaySE("SE16");
 			EventManager.ChangeEventText("Please type using half-width characters.\n半角英数字で入力ください。");
 			GameObject dialogcanvas = (GameObject)Instantiate(Resources.Load("Prefabs/Dialog01")) as GameObject;
 			dialogcanvas.name="Dialog01";

@@ -27,7 +27,7 @@ public class MapSelect : MonoBehaviour
         if (timeflg)
         {
             GameManager.StartPoseMenu();
-            SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE14");
+            SoundManager.Instance.PlaySE("SE14");
             Debug.Log(MapNum + ":seleted");
             iTween.ScaleTo(GameObject.Find("bg"), iTween.Hash("x", 0.65f, "y", 0.65f, "time", 1f));
             iTween.MoveTo(GameObject.Find("MapSelectMenu" + ThisNum), iTween.Hash("x", -6.0f, "time", 1f));

@@ -25,7 +25,7 @@ public class MapSelectManager : MonoBehaviour
             Debug.Log("no event:" + eventflg);
         }
 
-        SingletonMonoBehaviour<SoundManager>.Instance.PlayBGM("BGM02", 0.3f);
+        SoundManager.Instance.PlayBGM("BGM02", 0.3f);
 
         //must be +1->if stagenum=8, must have stagemax=9, and stage list must be started form 0
 

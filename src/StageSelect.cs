@@ -23,8 +23,8 @@ public class StageSelect : MonoBehaviour {
 		if(timeflg){
 		GameManager.StartPoseMenu();
 
-		SingletonMonoBehaviour<SoundManager>.Instance.StopBGMFade();
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE19");
+		SoundManager.Instance.StopBGMFade();
+		SoundManager.Instance.PlaySE("SE19");
 
 		GameObject manager = GameObject.Find("MapSelectManager");
 
@@ -51,7 +51,7 @@ public class StageSelect : MonoBehaviour {
 		                                                  "oncompletetarget", this.gameObject));
 
 		}else{
-			SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE16");
+			SoundManager.Instance.PlaySE("SE16");
 		}
 	}
 

@@ -21,7 +21,7 @@ public class StageSelectBack : MonoBehaviour {
 		timeflg = GameManager.timeflg;
 		if(timeflg){
 			GameManager.StartPoseMenu();
-			SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE15");
+			SoundManager.Instance.PlaySE("SE15");
 		iTween.MoveTo(GameObject.Find("MapSelectMenu"+PlanetNum), iTween.Hash ( "x", 0,
 		                                                                   "time", 1.0f));
 		
@@ -34,7 +34,7 @@ public class StageSelectBack : MonoBehaviour {
 		                                                                    "oncompletetarget", this.gameObject));
 		
 		}else{
-			SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE16");
+			SoundManager.Instance.PlaySE("SE16");
 		}
 	}
 	void MapSelected(){

@@ -47,7 +47,7 @@ public class StartMenuManager : MonoBehaviour
 	}
 
 	public void OnPushButton(){
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE04");
+		SoundManager.Instance.PlaySE("SE04");
 		iTween.FadeTo (GameObject.Find ("mask"), iTween.Hash ("alpha", 1.0f, 
 			"time", 1.0f,
 			"oncomplete", "NextScene",

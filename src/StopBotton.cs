@@ -16,7 +16,7 @@ public class StopBotton : MonoBehaviour {
 	}
 	public void OnMouseDown() {
 
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE16");
+		SoundManager.Instance.PlaySE("SE16");
 
 		bool timeflg = GameManager.getTimeflg();
 		Debug.Log(timeflg);

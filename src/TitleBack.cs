@@ -24,7 +24,7 @@ public class TitleBack : MonoBehaviour {
 		GameManager.StartPoseMenu();
 				Debug.Log("tatleback called");
 
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE16");
+		SoundManager.Instance.PlaySE("SE16");
 		
 		iTween.MoveTo(GameObject.Find("mask"), iTween.Hash ( "x", 0,
 		                                                   "time", 0.0f));
@@ -63,7 +63,7 @@ public class TitleBack : MonoBehaviour {
 
 		Debug.Log("tatleback called");
 		
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("SE14");
+		SoundManager.Instance.PlaySE("SE14");
 		
 		iTween.MoveTo(GameObject.Find("mask"), iTween.Hash ( "x", 0,
 		                                                    "time", 0.0f));

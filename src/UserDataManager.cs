@@ -67,8 +67,8 @@ public class UserDataManager : MonoBehaviour {
 	void Start () {
 			
 		//BGM Play
-		SingletonMonoBehaviour<SoundManager>.Instance.PlayBGM("BGM01",0.3f);
-		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE("hime02");
+		SoundManager.Instance.PlayBGM("BGM01",0.3f);
+		SoundManager.Instance.PlaySE("hime02");
 		
 		username = DataManager.GetString("username");
 		user_id = DataManager.GetString("userid");

@@ -23,7 +23,7 @@ public class userpageview : MonoBehaviour {
 	}
 	
 	public void OpenURL(){
-				SingletonMonoBehaviour<SoundManager>.Instance.PlaySE ("SE14");
+				SoundManager.Instance.PlaySE ("SE14");
 				
 				string userid;
 				string m001i = "&m001i=map001.png&m001n=3";
