@@ -68,25 +68,25 @@ public class BgAinmeManager : MonoBehaviour {
 		iTween.MoveTo(this.gameObject,
 			iTween.Hash("x",restart,"time",0f,
 				"easetype",iTween.EaseType.linear,
-				"oncomplete","Scroll3X","oncompletetarget",this.gameObject));;
+				"oncomplete","Scroll3X","oncompletetarget",this.gameObject));
 	}
 	void ScrollY2(){
 		iTween.MoveTo(this.gameObject,
 			iTween.Hash("y",restart,"time",0f,
 				"easetype",iTween.EaseType.linear,
-				"oncomplete","Scroll3Y","oncompletetarget",this.gameObject));;
+				"oncomplete","Scroll3Y","oncompletetarget",this.gameObject));
 	}
 	void Scroll3X(){
 		iTween.MoveTo(this.gameObject,
 			iTween.Hash("x",end,"time",speed,
 				"easetype",iTween.EaseType.linear,
-				"oncomplete","ScrollX2","oncompletetarget",this.gameObject));;
+				"oncomplete","ScrollX2","oncompletetarget",this.gameObject));
 	}
 	void Scroll3Y(){
 		iTween.MoveTo(this.gameObject,
 			iTween.Hash("y",end,"time",speed,
 				"easetype",iTween.EaseType.linear,
-				"oncomplete","ScrollY2","oncompletetarget",this.gameObject));;
+				"oncomplete","ScrollY2","oncompletetarget",this.gameObject));
 	}
 	/// <summary>
 	/// Steps 1 to 4 scale the sprite to 1.25, 1.5, 1.75 and 2 times start, while it rises to 1 unit
@@ -94,30 +94,30 @@ public class BgAinmeManager : MonoBehaviour {
 	/// </summary>
 	void ZoomScroll1(){
 		iTween.ScaleTo(GameObject.Find("animebg"),
-			iTween.Hash("x",start*1.25,"y",start*1.25,"time",speed,"easetype", iTween.EaseType.easeInCubic));;
+			iTween.Hash("x",start*1.25,"y",start*1.25,"time",speed,"easetype", iTween.EaseType.easeInCubic));
 		iTween.MoveTo(GameObject.Find("animebg"),
-			iTween.Hash("y",thispos.y+1d,"time",speed,"easetype",iTween.EaseType.easeInCubic,"oncomplete","ZoomScroll2","oncompletetarget",this.gameObject));;
+			iTween.Hash("y",thispos.y+1d,"time",speed,"easetype",iTween.EaseType.easeInCubic,"oncomplete","ZoomScroll2","oncompletetarget",this.gameObject));
 	}
 	void ZoomScroll2(){
 		iTween.ScaleTo(GameObject.Find("animebg"),
-			iTween.Hash("x",start*1.5,"y",start*1.5,"time",speed,"easetype", iTween.EaseType.easeOutCubic));;
+			iTween.Hash("x",start*1.5,"y",start*1.5,"time",speed,"easetype", iTween.EaseType.easeOutCubic));
 		iTween.MoveTo(GameObject.Find("animebg"),
-			iTween.Hash("y",thispos.y+1f,"time",speed,"easetype",iTween.EaseType.easeOutCubic,"oncomplete","ZoomScroll3","oncompletetarget",this.gameObject));;
+			iTween.Hash("y",thispos.y+1f,"time",speed,"easetype",iTween.EaseType.easeOutCubic,"oncomplete","ZoomScroll3","oncompletetarget",this.gameObject));
 	}
 	void ZoomScroll3(){
 		iTween.ScaleTo(GameObject.Find("animebg"),
-			iTween.Hash("x",start*1.75,"y",start*1.75,"time",speed,"easetype", iTween.EaseType.easeInCubic));;
+			iTween.Hash("x",start*1.75,"y",start*1.75,"time",speed,"easetype", iTween.EaseType.easeInCubic));
 		iTween.MoveTo(GameObject.Find("animebg"),
-			iTween.Hash("y",thispos.y+2d,"time",speed,"easetype",iTween.EaseType.easeInCubic,"oncomplete","ZoomScroll4","oncompletetarget",this.gameObject));;
+			iTween.Hash("y",thispos.y+2d,"time",speed,"easetype",iTween.EaseType.easeInCubic,"oncomplete","ZoomScroll4","oncompletetarget",this.gameObject));
 	}
 	void ZoomScroll4(){
 		iTween.ScaleTo(GameObject.Find("animebg"),
-			iTween.Hash("x",start*2d,"y",start*2d,"time",speed,"easetype", iTween.EaseType.easeOutCubic));;
+			iTween.Hash("x",start*2d,"y",start*2d,"time",speed,"easetype", iTween.EaseType.easeOutCubic));
 		// Fades the sprite to transparent during the last step.
 		iTween.FadeTo(GameObject.Find("animebg"),
-			iTween.Hash("a",0,"time",speed,"easetype",iTween.EaseType.easeInCubic));;
+			iTween.Hash("a",0,"time",speed,"easetype",iTween.EaseType.easeInCubic));
 		iTween.MoveTo(GameObject.Find("animebg"),
-			iTween.Hash("y",thispos.y+2f,"time",speed,"easetype",iTween.EaseType.easeOutCubic,"oncomplete","ZoomScroll5","oncompletetarget",this.gameObject));;
+			iTween.Hash("y",thispos.y+2f,"time",speed,"easetype",iTween.EaseType.easeOutCubic,"oncomplete","ZoomScroll5","oncompletetarget",this.gameObject));
 	}
 	/// <summary>
 	/// Resets scale, alpha and position at once; ZoomScroll6 then repeats step 1 and goes back to
@@ -125,17 +125,17 @@ public class BgAinmeManager : MonoBehaviour {
 	/// </summary>
 	void ZoomScroll5(){
 		iTween.ScaleTo(GameObject.Find("animebg"),
-			iTween.Hash("x",start,"y",start,"time",0));;
+			iTween.Hash("x",start,"y",start,"time",0));
 		iTween.FadeTo(GameObject.Find("animebg"),
-			iTween.Hash("a",1,"time",0));;
+			iTween.Hash("a",1,"time",0));
 		iTween.MoveTo(GameObject.Find("animebg"),
-			iTween.Hash("x",thispos.x,"y",thispos.y,"time",0,"oncomplete","ZoomScroll6","oncompletetarget",this.gameObject));;
+			iTween.Hash("x",thispos.x,"y",thispos.y,"time",0,"oncomplete","ZoomScroll6","oncompletetarget",this.gameObject));
 	}
 	void ZoomScroll6(){
 		iTween.ScaleTo(GameObject.Find("animebg"),
-			iTween.Hash("x",start*1.25,"y",start*1.25,"time",speed,"easetype", iTween.EaseType.easeInCubic));;
+			iTween.Hash("x",start*1.25,"y",start*1.25,"time",speed,"easetype", iTween.EaseType.easeInCubic));
 		iTween.MoveTo(GameObject.Find("animebg"),
-			iTween.Hash("y",thispos.y+1d,"time",speed,"easetype",iTween.EaseType.easeInCubic,"oncomplete","ZoomScroll2","oncompletetarget",this.gameObject));;
+			iTween.Hash("y",thispos.y+1d,"time",speed,"easetype",iTween.EaseType.easeInCubic,"oncomplete","ZoomScroll2","oncompletetarget",this.gameObject));
 	}
 
 	// Update is called once per frame
@@ -144,8 +144,8 @@ public class BgAinmeManager : MonoBehaviour {
 		// Mode 3 pauses its animebg sprite while an object named enemy exists; the other modes
 		// follow GameManager.timeflg.
 		if(type==3){
-			var player = GameObject.Find("enemy");
-			if(!player){
+			var enemy = GameObject.Find("enemy");
+			if(!enemy){
 				iTween.Resume(GameObject.Find("animebg"));
 			}else{
 				iTween.Pause(GameObject.Find("animebg"));
