@@ -42,8 +42,8 @@ public class ClearEffect1:MonoBehaviour {
 		SoundManager.Instance.PlaySE("SE14");
 
 		//クリア後の演出を作る
-		GameObject gm = Instantiate(cleareffect);
-		gm.name = "ClearEffect";
+		GameObject effect = Instantiate(cleareffect);
+		effect.name = "ClearEffect";
 
 		//クリアエフェクトかくていの時に壊さないと消ちゃう
 		Destroy(this.gameObject);

@@ -332,15 +332,15 @@ public class Enemy_test151202 : MonoBehaviour {
             effect1.name = "Effect1";
         }
         bool bossflg = GameManager.bossflg;
-        Transform Texture = GetComponent<Transform>();
+        Transform trans = GetComponent<Transform>();
         if (bossflg == false)
         {
             Debug.Log("zako death");
 
-            while (Texture.localScale.x > 0.01f)
+            while (trans.localScale.x > 0.01f)
             {
                 yield return new WaitForSeconds(0.01f);
-                Texture.localScale -= new Vector3(0.01f, 0.01f);
+                trans.localScale -= new Vector3(0.01f, 0.01f);
             }
         }
         else

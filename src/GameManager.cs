@@ -346,7 +346,7 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public void MakeDrops(string dropno,float dx,float dy){
-		int num2 = int.Parse (dropno.Substring (4, 2));
+		int dropid = int.Parse (dropno.Substring (4, 2));
 		int z = Random.Range (0, dropPrefabs.Length);
 		if (killnum == 0) {
 			if (dropno == "drop10" || dropno == "drop11") {
@@ -371,9 +371,9 @@ public class GameManager : MonoBehaviour {
 		}
 
 		dropobj.GetComponent <DropDestroy> ().myNum = drop_num;
-		dropobj.GetComponent<SpriteRenderer> ().sortingOrder = num2 * 10;
+		dropobj.GetComponent<SpriteRenderer> ().sortingOrder = dropid * 10;
 		GameObject cnum = dropobj.transform.FindChild ("Mynum").gameObject;
-		cnum.GetComponent <Renderer> ().sortingOrder = num2 * 10 + 1;
+		cnum.GetComponent <Renderer> ().sortingOrder = dropid * 10 + 1;
 
 		//num2が1増えると１０前が良い
 		dropobj.SendMessage ("GetNum", drop_num);
@@ -921,7 +921,7 @@ public class GameManager : MonoBehaviour {
 			string[] highscoreArray;
 			highscoreArray = temphighscores.Split (','); //値が,で区切られてるからそれを使う
 			int hlength = highscoreArray.Length;
-			string httt = string.Empty;
+			string newhighscores = string.Empty;
 
 			List<string> array = new List<string>(highscoreArray);
 			////配列に値を追加する。
@@ -940,11 +940,11 @@ public class GameManager : MonoBehaviour {
 			}
 			for (int i = 0; i < hlength; i++) {
 				if (array [i] != string.Empty) {
-					httt = httt + array [i]+",";
+					newhighscores = newhighscores + array [i]+",";
 				}
 			}
 			//元々の値とTotalScoreを比較して順列で並べて更新する。
-			DataManager.SetString ("highscores"+stageNum, httt);
+			DataManager.SetString ("highscores"+stageNum, newhighscores);
 			//一位だったら祝
 			if (array[0]== (string.Empty + TotalScore)) {
 				highscoreflg = true;

@@ -58,7 +58,7 @@ public class MapSelect : MonoBehaviour
 
         if (tmptext != string.Empty)
         {
-            GameObject obj10 = Instantiate(Resources.Load("Prefabs/Dialog01")) as GameObject; obj10.name = "Dialog01";
+            GameObject dialog = Instantiate(Resources.Load("Prefabs/Dialog01")) as GameObject; dialog.name = "Dialog01";
             Debug.Log("event!:" + tmptext);
         }
     }

@@ -17,7 +17,7 @@ public class MapSelectManager : MonoBehaviour
         string tmptext = EventManager.ReturnEventText();
         if (eventflg != 0 && tmptext != string.Empty)
         {
-            GameObject obj3 = Instantiate(Resources.Load("Prefabs/Dialog01")) as GameObject; obj3.name = "Dialog01";
+            GameObject dialog = Instantiate(Resources.Load("Prefabs/Dialog01")) as GameObject; dialog.name = "Dialog01";
             Debug.Log("event!:" + tmptext);
         }
         else
@@ -108,7 +108,7 @@ public class MapSelectManager : MonoBehaviour
             if (highschore[4] == 0)
             {
                 EventManager.ChangeEventText("New planet open!\nWell come to\n\"Statice\"!");
-                GameObject obj4 = Instantiate(Resources.Load("Prefabs/Dialog01")) as GameObject; obj4.name = "Dialog01";
+                GameObject dialog = Instantiate(Resources.Load("Prefabs/Dialog01")) as GameObject; dialog.name = "Dialog01";
             }
             Debug.Log("stage0103ok");
             if (trophy[1] == 3 && trophy[2] == 3 && trophy[3]==3)
@@ -135,7 +135,7 @@ public class MapSelectManager : MonoBehaviour
             if (highschore[7] == 0)
             {
                 EventManager.ChangeEventText("New planet open!\nWell come to\n\"Anemone\"!");
-                GameObject obj7 = Instantiate(Resources.Load("Prefabs/Dialog01")) as GameObject; obj7.name = "Dialog01";
+                GameObject dialog = Instantiate(Resources.Load("Prefabs/Dialog01")) as GameObject; dialog.name = "Dialog01";
             }
             Debug.Log("stage0203ok");
             if (trophy[4] == 3 && trophy[5] == 3  && trophy[6]==3)
