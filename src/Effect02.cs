@@ -11,7 +11,7 @@ public class Effect02 : MonoBehaviour {
 		for(int i=0;i<16;i++){
 			blockcount = GameObject.FindGameObjectsWithTag("Effect1").Length;
 			if(blockcount<=16){
-				GameObject en = Instantiate(particl)as GameObject;
+				GameObject en = Instantiate(particl);
 				en.transform.position=transform.position;
 				en.name="DropEffect";
 			}

@@ -12,7 +12,7 @@ public class Effect04 : MonoBehaviour {
 			int k = Random.Range(0,particles.Length);
 			blockcount = GameObject.FindGameObjectsWithTag("Effect1").Length;
 			if(blockcount<=effectnum){
-				GameObject en = Instantiate(particles[k])as GameObject;
+				GameObject en = Instantiate(particles[k]);
 				en.transform.position=transform.position;
 				en.name="DropEffect";
 			}

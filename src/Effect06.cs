@@ -18,7 +18,7 @@ public class Effect06 : MonoBehaviour {
 		float x = Random.Range(-1.5f, 1.5f);		//生成位置
 		float y = Random.Range(2.5f, 4.0f);
 		
-		GameObject obj1 = Instantiate(effect) as GameObject;
+		GameObject obj1 = Instantiate(effect);
 		Vector3 v = obj1.transform.position;
 		v.x =x;
 		v.y=y;

@@ -13,7 +13,7 @@ public class Effect06b : MonoBehaviour {
 		
 	}
 	void MakeExplosion(){
-		GameObject obj1 = Instantiate(effect) as GameObject;
+		GameObject obj1 = Instantiate(effect);
 
 		Vector3 enpos=GameObject.Find ("enemy").transform.position;
 		Vector3 v = obj1.transform.localScale;

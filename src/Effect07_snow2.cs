@@ -15,7 +15,7 @@ public class Effect07_snow2 : MonoBehaviour {
 		float x = Random.Range(-3f, 1.5f);		//雪生成位置
 		float y = Random.Range(3f, 4.8f);
 		
-		GameObject obj1 = Instantiate(effect) as GameObject;
+		GameObject obj1 = Instantiate(effect);
 		Vector3 v = obj1.transform.position;
 		v.x =x;
 		v.y=y;

@@ -111,7 +111,7 @@ public class Enemy_test151202 : MonoBehaviour {
         GameObject gameManager = GameObject.Find("GameManager");
         GameManager.StartPoseMenu();
 
-        GameObject attack = Instantiate(attackeffect) as GameObject;
+        GameObject attack = Instantiate(attackeffect);
         attack.name = "enemyateffect";
         attack.transform.position = gameObject.transform.position; 
         float x = GameObject.Find("mychar").transform.position.x;
@@ -132,7 +132,7 @@ public class Enemy_test151202 : MonoBehaviour {
     public void EnemyDeath()
     {
         //enemys point effect
-        GameObject Effect1 = Instantiate(deadeffect) as GameObject;
+        GameObject Effect1 = Instantiate(deadeffect);
         Effect1.transform.position = transform.position;
         Effect1.name = "Effect1";
 
@@ -254,7 +254,7 @@ public class Enemy_test151202 : MonoBehaviour {
     public void ChangeHp4(int afterhp)
     {
         SoundManager.Instance.PlaySE("SE10");
-        GameObject Effect1 = Instantiate(damageeffect) as GameObject;
+        GameObject Effect1 = Instantiate(damageeffect);
         Effect1.transform.position = GameObject.Find("enemy").transform.position;
         Debug.Log(hppos);
         iTween.ScaleTo(GameObject.Find("E_Hp"), iTween.Hash("x", 0.05f, "y", 0.05f, "time", 0.5f,
@@ -268,7 +268,7 @@ public class Enemy_test151202 : MonoBehaviour {
     public void ChangeHp4b(int afterhp)
     {
         SoundManager.Instance.PlaySE("SE10");
-        GameObject Effect1 = Instantiate(damageeffect2) as GameObject;
+        GameObject Effect1 = Instantiate(damageeffect2);
         Effect1.transform.position = GameObject.Find("enemy").transform.position;
         Debug.Log(hppos);
         iTween.ScaleTo(GameObject.Find("E_Hp"), iTween.Hash("x", 0.05f, "y", 0.05f, "time", 0.5f,
@@ -327,7 +327,7 @@ public class Enemy_test151202 : MonoBehaviour {
         //enemys attack effect
         if (!effect1)
         {
-            effect1 = Instantiate(deadeffect) as GameObject;
+            effect1 = Instantiate(deadeffect);
             effect1.transform.position = transform.position;
             effect1.name = "Effect1";
         }

@@ -598,7 +598,7 @@ public class GameManager : MonoBehaviour {
 
 		if (remainingTime > 0) {
 			if (EnemyHp < at) {
-				float damage = ((float)at - (float)EnemyHp) / 100;
+				float damage = ((float)at - EnemyHp) / 100;
 				oti=true;
 				EnemyHp += at;
 				comboflg = false;
@@ -816,9 +816,9 @@ public class GameManager : MonoBehaviour {
 				iTween.PunchScale (GameObject.Find ("ExcellentText"), iTween.Hash("x",0.1f,"y",0.1f,"time",1.0f,"oncomplete","ExcellentEnd","oncompletetarget",this.gameObject));
 			}
 			SoundManager.Instance.PlaySE ("SE18");
-			effect = Instantiate (attackeffect2) as GameObject;
+			effect = Instantiate (attackeffect2);
 		} else {
-			effect = Instantiate (attackeffect) as GameObject;
+			effect = Instantiate (attackeffect);
 		}
 		effect.transform.position = GameObject.Find ("AttackDrop").transform.position;
 
@@ -959,7 +959,7 @@ public class GameManager : MonoBehaviour {
 					DataManager.SetInt ("playflg", 1);
 				}
 			SoundManager.Instance.StopBGM();
-			GameObject c = (GameObject)Instantiate (cleareffect);
+			GameObject c = Instantiate (cleareffect);
 			c.name="ClearEffect";
 			//ボタンも全部消えてほしいんだけど、adbodは隠れてしまうのでまあいいか
 			Destroy(GameObject.Find ("PoseButtonCanvas"));
@@ -976,7 +976,7 @@ public class GameManager : MonoBehaviour {
 		if (!effe) {
 			SoundManager.Instance.StopBGM();
 			if (!GameObject.Find ("GameOverEffect")) {
-				GameObject goe = (GameObject)Instantiate (gameovereffect);
+				GameObject goe = Instantiate (gameovereffect);
 				goe.name="GameOverEffect";
 			}
 		}

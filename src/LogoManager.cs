@@ -172,7 +172,7 @@ public class LogoManager : MonoBehaviour
 			Debug.Log("半角以外の入力");
 			SoundManager.Instance.PlaySE("SE16");
 			EventManager.ChangeEventText("Please type using half-width characters.\n半角英数字で入力ください。");
-			GameObject dialogcanvas = (GameObject)Instantiate(Resources.Load("Prefabs/Dialog01")) as GameObject;
+			GameObject dialogcanvas = Instantiate(Resources.Load("Prefabs/Dialog01")) as GameObject;
 			dialogcanvas.name="Dialog01";
 		}
 	}
@@ -213,7 +213,7 @@ public class LogoManager : MonoBehaviour
 			Debug.Log("半角以外の入力");
 			SoundManager.Instance.PlaySE("SE16");
 			EventManager.ChangeEventText("Please type using half-width characters.\n半角英数字で入力ください。");
-			GameObject dialogcanvas = (GameObject)Instantiate(Resources.Load("Prefabs/Dialog01")) as GameObject;
+			GameObject dialogcanvas = Instantiate(Resources.Load("Prefabs/Dialog01")) as GameObject;
 			dialogcanvas.name="Dialog01";
 		}
 	}

@@ -53,7 +53,7 @@ public class SimpleCubeAssetLoader2 : AssetLoaderBase
 	public void MakeObject(string assetName){
         GameObject mapData_LV1_Prefab = request.GetAsset<GameObject>();
 
-        GameObject mapData_Object = GameObject.Instantiate(mapData_LV1_Prefab) as GameObject;
+        GameObject mapData_Object = GameObject.Instantiate(mapData_LV1_Prefab);
         // BgAinmeManager pauses its zoom background while an object with this name exists.
         mapData_Object.name = "enemy";
 
