@@ -195,20 +195,14 @@ public class ClearButton : MonoBehaviour {
 	private IEnumerator TransactionHeart(int n) {
 		//変数
 		string user_id = DataManager.GetString("userid");
-		// 文字列をUTF-8のbyte[]に変換.
-		byte[] byteMessage = System.Text.Encoding.UTF8.GetBytes(user_id);
-
-		// UTF-8のbyte[]を文字列に変換.
-		string send_id = System.Text.Encoding.UTF8.GetString(byteMessage);
 		string url = "https://www.game-server.example/iphone/games/gamecntl.asmx/ItemPost?uid=" + user_id + "&gname=puzzle&kind=1&num=" + n + "&receipt=";
 
-		Debug.Log (send_id );
+		Debug.Log (user_id );
 
 		WWW www = new WWW(url);
 		yield return www;
 		if(www.error==null){
-			MYJSON info = new MYJSON();
-			info = JsonUtility.FromJson<MYJSON>(www.text);
+			MYJSON info = JsonUtility.FromJson<MYJSON>(www.text);
 			Debug.Log("通信成功："+www.text+"/増加数："+info.num);
 			DataManager.SetInt("heartpoint",info.num);
 		}

@@ -184,8 +184,7 @@ public class ClearEffect : MonoBehaviour {
 			viewrankflg = true;		
 			//Unityで解析できるように余計な文字を除いてます。
 			string tmp =www.text.Replace("myrank:",string.Empty);
-			MYJSON rankObject = new MYJSON();
-			rankObject = JsonUtility.FromJson<MYJSON>(tmp);
+			MYJSON rankObject = JsonUtility.FromJson<MYJSON>(tmp);
 			
 			
 			ranking.text="Stage:"+stagenum+"\n"+username+"'s\n best rank is \"" + rankObject.myrank +"\"!";

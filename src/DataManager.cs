@@ -137,9 +137,7 @@ public class DataManager : SingletonMonoBehaviour<DataManager> {
 		
 		string user_id = GetString ("userid");
 
-		byte[] byteMessage = System.Text.Encoding.UTF8.GetBytes(user_id);
-		string send_id = System.Text.Encoding.UTF8.GetString(byteMessage);
-		Debug.Log (send_id);
+		Debug.Log (user_id);
 		
 		string url = "https://www.game-host.example/iphone/games/gamecntl.asmx/getItem?uid=" + user_id + "&gname=puzzle&kind=" + n ;
 		WWW www = new WWW(url);

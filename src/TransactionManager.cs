@@ -1,6 +1,5 @@
 using System.Collections;
 using System;
-using System.Text;//エンコード
 using UnityEngine;
 
 public class TransactionManager : MonoBehaviour
@@ -103,8 +102,7 @@ public class TransactionManager : MonoBehaviour
 		if(www.error == null)
 		{
 			Debug.Log("通信成功："+n+"\nwww:"+www.text);
-			MYJSON tmp = new MYJSON();
-			tmp = JsonUtility.FromJson<MYJSON>(www.text);
+			MYJSON tmp = JsonUtility.FromJson<MYJSON>(www.text);
 			if(n==1){
 				if(tmp.sts == -1){
 					tmp.num=0;
@@ -128,10 +126,7 @@ public class TransactionManager : MonoBehaviour
 	{
 		string user_id = DataManager.GetString("userid");
 		
-		byte[] byteMessage = Encoding.UTF8.GetBytes(user_id);
-		string send_id = System.Text.Encoding.UTF8.GetString(byteMessage);
-		
-		Debug.Log(send_id);
+		Debug.Log(user_id);
 		
 		string url 
 			= "https://games.example/iphone/games/gamecntl.asmx/ItemPost";
@@ -148,8 +143,7 @@ public class TransactionManager : MonoBehaviour
 		
 		if(www.error == null)
 		{
-			MYJSON tmp = new MYJSON();
-			tmp = JsonUtility.FromJson<MYJSON>(www.text);
+			MYJSON tmp = JsonUtility.FromJson<MYJSON>(www.text);
 			if(tmp.sts == -1){
 				tmp.num=0;
 			}
@@ -211,10 +205,7 @@ public class TransactionManager : MonoBehaviour
 	{
 		string user_id = DataManager.GetString("userid");
 		
-		byte[] byteMessage = Encoding.UTF8.GetBytes(user_id);
-		string send_id = System.Text.Encoding.UTF8.GetString(byteMessage);
-		
-		Debug.Log(send_id);
+		Debug.Log(user_id);
 		
 		string url 
 		= "https://games.example/iphone/games/gamecntl.asmx/ItemPost";
@@ -231,8 +222,7 @@ public class TransactionManager : MonoBehaviour
 		
 		if(www.error == null)
 		{
-			MYJSON tmp = new MYJSON();
-			tmp = JsonUtility.FromJson<MYJSON>(www.text);
+			MYJSON tmp = JsonUtility.FromJson<MYJSON>(www.text);
 			if(tmp.sts == -1){
 				tmp.num=0;
 			}

@@ -87,8 +87,7 @@ public class UserDataManager : MonoBehaviour {
 		
 		string text = textasset.text.Replace("myrank:","");
 		
-		MYJSON expt = new MYJSON();
-		expt = JsonUtility.FromJson<MYJSON>(text);
+		MYJSON expt = JsonUtility.FromJson<MYJSON>(text);
 		// Assumes the resource holds at least one top10 entry; an empty array makes this indexing
 		// throw.
 		Debug.Log("myrank:" + expt.top10[0].hi);
@@ -222,22 +221,17 @@ public class UserDataManager : MonoBehaviour {
 	IEnumerator GetId()
 	{
 		
-		byte[] byteMessage = System.Text.Encoding.UTF8.GetBytes (user_id);
-		string send_id = System.Text.Encoding.UTF8.GetString(byteMessage);
-		Debug.Log(send_id);
-		
-		byteMessage = System.Text.Encoding.UTF8.GetBytes(username);
-		string send_name = System.Text.Encoding.UTF8.GetString(byteMessage);
-		Debug.Log(send_name);
+		Debug.Log(user_id);
+		Debug.Log(username);
 		
 		//Create a URL with its parameters
 		string url;
 		// Without a saved id the userid parameter carries the literal text {uid}; EscapeDataString
 		// keeps characters such as & or spaces in the name from breaking the query.
 		if(user_id == string.Empty){
-			url = "http://games.example/games/GameMaster/Login?userid={uid}&username="+ System.Uri.EscapeDataString(send_name) +"&email=";
+			url = "http://games.example/games/GameMaster/Login?userid={uid}&username="+ System.Uri.EscapeDataString(username) +"&email=";
 		}else{
-			url = "http://games.example/games/GameMaster/Login?userid="+ System.Uri.EscapeDataString(send_id) +"&username="+ System.Uri.EscapeDataString(send_name) +"&email=";
+			url = "http://games.example/games/GameMaster/Login?userid="+ System.Uri.EscapeDataString(user_id) +"&username="+ System.Uri.EscapeDataString(username) +"&email=";
 		}
 				
 		//Warehouse the request in a WWW ( relies on the IEnumerator function for being attached to a Game Object )
