@@ -64,9 +64,8 @@ public class Enemy_test151202 : MonoBehaviour {
         if (nowhp > 0 && timeflg == true)
         { 
             CountTime += Time.deltaTime;
-            float countTime = CountTime;
-            float t = countTime / EnemySpeed;
-            if (countTime > EnemySpeed && enemysattackflg == true)
+            float t = CountTime / EnemySpeed;
+            if (CountTime > EnemySpeed && enemysattackflg == true)
             {
                 enemysattackflg = false;
                 transform.position = new Vector3(0, EnemyEnd, 0);
@@ -108,7 +107,6 @@ public class Enemy_test151202 : MonoBehaviour {
     {
         Debug.Log("enemys attack b.");
 
-        GameObject gameManager = GameObject.Find("GameManager");
         GameManager.StartPoseMenu();
 
         GameObject attack = Instantiate(attackeffect);
@@ -307,7 +305,7 @@ public class Enemy_test151202 : MonoBehaviour {
         else
         {
             SoundManager.Instance.PlaySE("SE08");
-            GameObject explosioneffect = Instantiate(Resources.Load("Prefabs/explosion3")) as GameObject;
+            Instantiate(Resources.Load("Prefabs/explosion3"));
 
             SoundManager.Instance.StopBGMFade();
             SoundManager.Instance.PlaySE("SE27");

@@ -131,13 +131,12 @@ public class GameManager : MonoBehaviour {
 		drop_size = float.Parse (param [15]);
 		drop_nums = int.Parse (param [16]);
 		EnemyNum=int.Parse(param[17])+1;
-		enemys = new string[param[13].Split('#').Length];
 		enemys = param[18].Split('#');
 		if (stageNum >= 21) {
 			//アセットバンドル対象
 			StartCoroutine ("AssetBundleLoad",stageName);
 		} else {//リソースファイル参照
-			GameObject stageObj = (GameObject)Instantiate (Resources.Load ("Prefabs/StageAnime/" + stageName));
+			Instantiate (Resources.Load ("Prefabs/StageAnime/" + stageName));
 		}
 
 		timeflg = true;
@@ -275,8 +274,6 @@ public class GameManager : MonoBehaviour {
 			//HPバー進行
 			hpbar.value = userhp;
 
-			//mychar
-			GameObject me = GameObject.Find ("mychar");
 
 
 
@@ -410,7 +407,7 @@ public class GameManager : MonoBehaviour {
 		if (EnemyNum - 1 == killnum) {
 			iTween.ScaleTo (GameObject.Find ("mychar"),iTween.Hash("x",0.8f,"y",0.8f,"time",2.0f));
 
-			GameObject caution = (GameObject)Instantiate (Resources.Load("Prefabs/WarningCanvas"));
+			Instantiate (Resources.Load("Prefabs/WarningCanvas"));
 			SoundManager.Instance.StopBGMFade ();
 			bossflg = true;
 		}
@@ -916,10 +913,8 @@ public class GameManager : MonoBehaviour {
 
 			ClearTimeBonus = (int)(MaxAttackNum * 10000 / (ClearTime));
 			TotalScore = Score+ MaxCombo*300 + ClearTimeBonus+3000*MaxAttackNum/TotalAttackNum;
-			string temphighscores = string.Empty;
-			temphighscores = DataManager.GetString ("highscores"+stageNum);
-			string[] highscoreArray;
-			highscoreArray = temphighscores.Split (','); //値が,で区切られてるからそれを使う
+			string temphighscores = DataManager.GetString ("highscores"+stageNum);
+			string[] highscoreArray = temphighscores.Split (','); //値が,で区切られてるからそれを使う
 			int hlength = highscoreArray.Length;
 			string newhighscores = string.Empty;
 
@@ -988,9 +983,7 @@ public class GameManager : MonoBehaviour {
 		while (!Caching.ready) {
 			yield return null;
 		}
-		WWW www;
-
-		www = WWW.LoadFromCacheOrDownload (ABurl2,1);
+		WWW www = WWW.LoadFromCacheOrDownload (ABurl2,1);
 		Debug.Log (ABurl2); 
 		yield return www;
 		AssetBundle bundle=www.assetBundle;

@@ -148,7 +148,6 @@ public class LogoManager : MonoBehaviour
 			userage = 0;
 		}
 		Debug.Log ("age:" + userage + "/sex:" + togglegroupsex.ActiveToggles().First().GetComponentsInChildren<Text>().First(t => t.name == "Label").text);
-		System.DateTime dt = System.DateTime.Now;
 		Debug.Log("nowtime:" + System.DateTime.Now.ToString("yyyyMMddHHmmssffff"));
 		username = usernameinput.text;
 		if (username == string.Empty)
@@ -188,7 +187,6 @@ public class LogoManager : MonoBehaviour
 			userage = 0;
 		}
 		Debug.Log ("age:" + userage + "/sex:" + togglegroupsex.ActiveToggles().First().GetComponentsInChildren<Text>().First(t => t.name == "Label").text);
-		System.DateTime dt = System.DateTime.Now;
 		Debug.Log("nowtime:" + System.DateTime.Now.ToString("yyyyMMddHHmmssffff"));
 		username = usernameinput.text;
 		if (username == string.Empty)
