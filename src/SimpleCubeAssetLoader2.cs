@@ -51,13 +51,13 @@ public class SimpleCubeAssetLoader2 : AssetLoaderBase
 		
 
 	public void MakeObject(string assetName){
-        GameObject mapData_LV1_Prefab = request.GetAsset<GameObject>();
+        GameObject assetPrefab = request.GetAsset<GameObject>();
 
-        GameObject mapData_Object = GameObject.Instantiate(mapData_LV1_Prefab);
+        GameObject assetObject = GameObject.Instantiate(assetPrefab);
         // BgAinmeManager pauses its zoom background while an object with this name exists.
-        mapData_Object.name = "enemy";
+        assetObject.name = "enemy";
 
-		ShaderFind (mapData_Object);
+		ShaderFind (assetObject);
            
 	}
 }
